@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using DG.Tweening;
+using Spine.Unity;
 
 public class Angel : MonoBehaviour {
 

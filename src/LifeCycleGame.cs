@@ -1,7 +1,6 @@
 using UnityEngine;
 using System ;
 
-using UnityEngine.UI;
 
 /// <summary>
 /// Singleton that survives scene loads and owns persistence of all progress held in the static

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using DG.Tweening;
+using Spine.Unity;
 
 /// <summary>
 /// The hero: handles tap, automatic and skill attacks and plays the Spine attack animations.

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Heyzap;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Bonus window. With an ad available it offers a video reward of type 5 to 8; otherwise it gives a
