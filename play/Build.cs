@@ -48,6 +48,14 @@ namespace Play
             return s;
         }
 
+        /// <summary>A badge: the notification sprite with its "!", hidden until the scripts show it.</summary>
+        public static GameObject Badge(string name, GameObject parent, float x, float y)
+        {
+            var badge = Sprite(name, parent, x, y, "ui_notification", false).gameObject;
+            badge.Add<TextMeshPro>().text = "!";
+            return badge;
+        }
+
         public static tk2dClippedSprite Clipped(string name, GameObject parent, float x, float y, string sprite)
         {
             var s = Go(name, parent, x, y).Add<tk2dClippedSprite>();

@@ -136,7 +136,7 @@ namespace Play
             Button("BtnVIP", hud, -3.2f, 2.8f, ui, "onClickVIP", "ui_btn_vip", 0.5f, 0.5f);
             Button("BtnBuyGold", hud, 0.9f, 5.9f, ui, "onClickBuyGold", "ui_btn_add", 0.3f, 0.3f);
             Button("BtnShop", hud, -1.3f, 5.9f, ui, "onClickOnBar", "ui_btn_add", 0.3f, 0.3f);
-            notifiDailyGift = Sprite("Notifi", daily, 0.2f, 0.2f, "ui_notification", false).gameObject;
+            notifiDailyGift = Badge("Notifi", daily, 0.2f, 0.2f);
 
             var skills = Go("Skills", hud, 0, -5.8f);
             ui.UI_SkinLock = new GameObject[6];
@@ -154,7 +154,7 @@ namespace Play
             ui.UI_IconHero = Sprite("IconHero", unlock, 0, 0, "");
             ui.UI_TextNotice = Text("TxtNotice", unlock, 0, -0.5f);
 
-            ui.UI_AdWarning = Go("AdWarning", hud, -2.5f, 2.0f);
+            ui.UI_AdWarning = Go("AdWarning", Go("AdAnchor", hud, -2f, 2f), -2.5f, 0);
             ui.UI_TxtAdCD = Text("TxtAdCD", ui.UI_AdWarning, 0, 0);
 
             var options = Go("Options", hud, 3.2f, -4.6f).Add<BtnOptions>();
@@ -221,7 +221,7 @@ namespace Play
             p.BtnDownSprite = Sprite("Down", button, 0, 0, "ui_btn_blue_activity");
             p.TxtPlayerDamageIncrease = Text("TxtIncrease", button, 0, 0.1f);
             p.TxtPlayerPrice = Text("TxtPrice", button, 0, -0.1f);
-            p.Notifi_Player = Sprite("Notifi", button, 0.35f, 0.15f, "ui_notification", false).gameObject;
+            p.Notifi_Player = Badge("Notifi", button, 0.35f, 0.15f);
 
             string[] skinNames = { "Power Strike", "Shadow Clone", "Critical Eye", "War Cry", "Berserk", "Midas Touch" };
             string[] unlockPrices = { "12.9K", "89K", "441.3K", "1.92M", "7.86M", "30.74M" };
@@ -242,7 +242,7 @@ namespace Play
                 var price = Go("Price", btn, 0, -0.1f);
                 skin.IconFrame = Sprite("Icon", price, -0.2f, 0, "ui_jinbi");
                 skin.TxtSkinPrice = Text("TxtPrice", price, 0.1f, 0, unlockPrices[i]);
-                skin.Notifi_Skill = Sprite("Notifi", btn, 0.35f, 0.15f, "ui_notification", false).gameObject;
+                skin.Notifi_Skill = Badge("Notifi", btn, 0.35f, 0.15f);
             }
         }
 
@@ -277,8 +277,8 @@ namespace Play
                 h.TxtHeroDiamondPrice = Text("TxtDiamondPrice", btn, 0.1f, 0.06f);
                 h.HeroGoldIcon = Sprite("GoldIcon", btn, -0.2f, -0.06f, "ui_jinbi");
                 h.TxtHeroGoldPrice = Text("TxtGoldPrice", btn, 0.1f, -0.06f);
-                h.Notifi_0 = Sprite("Notifi_0", icon, 0.12f, 0.12f, "ui_notification", false).gameObject;
-                h.Notifi_1 = Sprite("Notifi_1", btn, 0.25f, 0.1f, "ui_notification", false).gameObject;
+                h.Notifi_0 = Badge("Notifi_0", icon, 0.12f, 0.12f);
+                h.Notifi_1 = Badge("Notifi_1", btn, 0.25f, 0.1f);
             }
         }
 
@@ -292,12 +292,12 @@ namespace Play
             gift.BtnUpNormalOpen = Sprite("Up", normal, 0, 0, "ui_tavern_btn_free_1");
             gift.BtnDownNormalOpen = Sprite("Down", normal, 0, 0, "ui_tavern_btn_free_2");
             gift.Txt_NormalTime = Text("TxtTime", normal, 0, -0.5f);
-            gift.Notifi_Normal = Sprite("Notifi", normal, 0.5f, 0.25f, "ui_notification", false).gameObject;
+            gift.Notifi_Normal = Badge("Notifi", normal, 0.5f, 0.25f);
             var special = Button("BtnSpecial", tab, 0.7f, -1, gift, "OnClickOpenSpecial", null, 1.2f, 0.6f);
             gift.BtnUpSpecialOpen = Sprite("Up", special, 0, 0, "ui_tavern_btn_free_1");
             gift.BtnDownSpecialOpen = Sprite("Down", special, 0, 0, "ui_tavern_btn_free_2");
             gift.Txt_SpecialTime = Text("TxtTime", special, 0, -0.5f);
-            gift.Notifi_Special = Sprite("Notifi", special, 0.5f, 0.25f, "ui_notification", false).gameObject;
+            gift.Notifi_Special = Badge("Notifi", special, 0.5f, 0.25f);
             Text("TxtNormal", tab, -0.7f, -0.4f, "Normal chest: heroes 1-10");
             Text("TxtSpecial", tab, 0.7f, -0.4f, "Special chest: heroes 11-30");
             tavern = gift;
@@ -382,11 +382,11 @@ namespace Play
         void MakeNotification()
         {
             var n = Go("Notification").Add<Notification>();
-            n.NotifiAchieve = Sprite("NotifiAchieve", hud.transform.Find("BtnAchievement").gameObject, 0.2f, 0.2f, "ui_notification", false).gameObject;
-            n.NotifiSlider = Sprite("NotifiSlider", slider.transform.Find("BtnSlider").gameObject, 0.15f, 0.4f, "ui_notification", false).gameObject;
-            n.NotifiPlayer = Sprite("Notifi", tabs[0], 0.2f, 0.2f, "ui_notification", false).gameObject;
-            n.NotifiHero = Sprite("Notifi", tabs[1], 0.2f, 0.2f, "ui_notification", false).gameObject;
-            n.NotifiReward = Sprite("Notifi", tabs[2], 0.2f, 0.2f, "ui_notification", false).gameObject;
+            n.NotifiAchieve = Badge("NotifiAchieve", hud.transform.Find("BtnAchievement").gameObject, 0.2f, 0.2f);
+            n.NotifiSlider = Badge("NotifiSlider", slider.transform.Find("BtnSlider").gameObject, 0.15f, 0.4f);
+            n.NotifiPlayer = Badge("Notifi", tabs[0], 0.2f, 0.2f);
+            n.NotifiHero = Badge("Notifi", tabs[1], 0.2f, 0.2f);
+            n.NotifiReward = Badge("Notifi", tabs[2], 0.2f, 0.2f);
             n.AllNotifi = new[] { tavern.Notifi_Normal, tavern.Notifi_Special, uiPlayer.Notifi_Player }
                 .Concat(skins.Select(s => s.Notifi_Skill))
                 .Concat(heroRows.Select(h => h.Notifi_1))
