@@ -181,7 +181,7 @@ namespace Play
             var giftBox = Go("GiftBox", prefabs, 0, 0, -1);
             Skeleton(giftBox, null, Anim("mo hop", 0.5f));
             script.GiftBox = giftBox;
-            var path = angel.Add<DOTweenPath>();
+            var path = script.path = angel.Add<DOTweenPath>();
             path.duration = 20;
             path.wps.AddRange(new[] { new Vector3(4.5f, 4, 0), new Vector3(2, 3, 0), new Vector3(0, 3.5f, 0), new Vector3(-2, 2.5f, 0),
                 new Vector3(0, 1.5f, 0), new Vector3(2, 2.5f, 0), new Vector3(-4.5f, 3, 0) });

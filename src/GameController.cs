@@ -789,7 +789,7 @@ public class GameController : MonoBehaviour
         else if (GameVariables.Wave > 10)
         {
             GameVariables.IntCountBossKilledUnlockHero++;
-            GameVariables.IntCountBossKilled++;
+            GameVariables.BossKilled++;
             isBoss = false;
 
             UI_Boss.SetActive(false);

@@ -86,6 +86,7 @@ public class LifeCycleGame : MonoBehaviour
         GameVariables.VipProperty = PlayerPrefsX.GetFloatArray("VipProperty");
 
         GameVariables.BossFight = PlayerPrefsX.GetInt("BossFight");
+        GameVariables.DaySave = PlayerPrefsX.GetInt("DaySave");
         GameVariables.NormalTime = PlayerPrefsX.GetInt("NormalTime");
         GameVariables.SpecialTime = PlayerPrefsX.GetInt("SpecialTime");
 

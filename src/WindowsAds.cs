@@ -171,14 +171,14 @@ public class WindowsAds : MonoBehaviour
                 PlayerScript.PlaySkin6();
                 break;
             case 5:
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < (isReady ? 10 : 1); i++)
                 {
                     var clone = Instantiate(Jewel) as GameObject;
                     clone.transform.position = Vector3.zero;
                     clone.transform.rotation = Quaternion.identity;
                     clone.GetComponent<Coin>().id = 0;
                     clone.GetComponent<Coin>().TransTarget = _gamecontroller._TransTarget;
-                    // 10 pickups of 3 jewels each.
+                    // 10 pickups of 3 jewels each after a video, 1 without: the 30 or 3 the window shows.
                     clone.GetComponent<Coin>().JewelNumber = 3;
                 }
                 break;
@@ -190,21 +190,21 @@ public class WindowsAds : MonoBehaviour
                     clone.transform.rotation = Quaternion.identity;
                     clone.GetComponent<Coin>().id = 1;
                     clone.GetComponent<Coin>().TransTarget = _gamecontroller._TransTarget;
-                    // The total of 50 * baseGold is split over 20 coins, so each carries 2.5 *
-                    // baseGold.
-                    clone.GetComponent<Coin>().GoldNumber = _gamecontroller.baseGold * 50 / 20;
+                    // The total shown, 50 * baseGold after a video or 10 * baseGold without, is split
+                    // over 20 coins.
+                    clone.GetComponent<Coin>().GoldNumber = _gamecontroller.baseGold * (isReady ? 50 : 10) / 20;
                 }
                 break;
             case 7:
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < (isReady ? 10 : 1); i++)
                 {
                     var clone = Instantiate(Diamond) as GameObject;
                     clone.transform.position = Vector3.zero;
                     clone.transform.rotation = Quaternion.identity;
                     clone.GetComponent<Coin>().id = 2;
                     clone.GetComponent<Coin>().TransTarget = _gamecontroller._TransTarget;
-                    // 10 pickups of 2 each.
-                    clone.GetComponent<Coin>().DiamondNumber = 2;
+                    // 10 pickups of 2 each after a video, 1 of 1 without: the 20 or 1 the window shows.
+                    clone.GetComponent<Coin>().DiamondNumber = isReady ? 2 : 1;
                 }
                 break;
             case 8:
