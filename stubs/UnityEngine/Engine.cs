@@ -230,11 +230,11 @@ namespace UnityEngine
 
             PhysicsStep(dt);
 
+            foreach (var b in Live()) if (b.live && b.started && !b.destroyed) CallMessage(b, "Update");
+
             var press = pendingPress;
             pendingPress = null;
             press?.Invoke();
-
-            foreach (var b in Live()) if (b.live && b.started && !b.destroyed) CallMessage(b, "Update");
 
             var due = invokes.Where(i => i.due <= Time.timeAsDouble + Epsilon).OrderBy(i => i.due).ToList();
             foreach (var i in due)
