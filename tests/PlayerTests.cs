@@ -118,7 +118,7 @@ namespace Tests
             Assert.Contains("TxtJewel: 600", shows[1]);
             Assert.Contains("[sound] effect_player_attack", shows[0].Substring(shows[0].LastIndexOf("> wait 2")));
             Assert.Contains("Robot1/BtnOpen/TxtButton: CONTINUE", shows[2]);
-            Assert.DoesNotContain("effect_player_attack", shows[1].Substring(shows[1].IndexOf("> click Robot1/BtnOpen")));
+            Assert.DoesNotContain("effect_player_attack", shows[1].Substring(shows[1].IndexOf("> wait 2")));
             Assert.Contains("Dialog_Message/Content/TxtMessage: Other Robot is working. Do you want open this?", shows[3]);
             Assert.Contains("Robot2/BtnOpen/TxtButton: PAUSE", shows[4]);
             Assert.Contains("Robot1/BtnOpen/TxtButton: OPEN", shows[4]);
