@@ -33,6 +33,10 @@ namespace Play
 
             newHeroFromDialog = MakeNewHero("WindowsNewHeroDialog", 1);
             newHero = MakeNewHero("WindowsNewHero", 0);
+            rewardGold = MakeRewardGold();
+            ui30 = MakeUI30();
+            ui50 = MakeUI50();
+            uiBtnHero = MakeBtnHero();
             dialogBuyMore = MakeDialog(buyMore);
             dialogMessage = MakeDialog(message);
             dialogFreeze = MakeDialog(freeze);
@@ -59,10 +63,6 @@ namespace Play
             offlineGold.WindowsOffline = MakeOffline();
             game.Dialog_Quit = MakeExit();
 
-            rewardGold = MakeRewardGold();
-            ui30 = MakeUI30();
-            ui50 = MakeUI50();
-            uiBtnHero = MakeBtnHero();
             WireControllers();
         }
 

@@ -30,9 +30,8 @@ public class OfflineGold : MonoBehaviour
             oldDate = DateTime.FromBinary(temp);
             difference = currentDate.Subtract(oldDate);
 
-            // TimeSpan.Minutes is only the minutes component, 0 to 59, not the total: 2 hours 5
-            // minutes gives 5.
-            if (difference.Minutes >= 1)
+            // TotalMinutes counts every minute away: 2 hours 5 minutes gives 125.
+            if (difference.TotalMinutes >= 1)
             {
                 BtnRevice.SetActive(true);
                 // From() makes the panel slide in from its current X to X 0 over one second.
@@ -60,7 +59,7 @@ public class OfflineGold : MonoBehaviour
                 difference = currentDate.Subtract(oldDate);
             }
 
-            if (difference.Minutes >= 1)
+            if (difference.TotalMinutes >= 1)
             {
                 BtnRevice.SetActive(true);
                 transform.DOLocalMoveX(0, 1.0f).From();
@@ -73,10 +72,10 @@ public class OfflineGold : MonoBehaviour
     }
     private void OnClickRevice()
     {
-        if(difference.Minutes != 0)
+        if((int)difference.TotalMinutes != 0)
         {
-            // Example: 5 minutes with baseGold 20 gives 5 × 20 × 10 = 1000 gold.
-            double Gold = difference.Minutes * _gamecontroller.baseGold * 10.0f;
+            // Example: 5 whole minutes with baseGold 20 gives 5 × 20 × 10 = 1000 gold.
+            double Gold = (int)difference.TotalMinutes * _gamecontroller.baseGold * 10.0f;
 
             WindowsOffline.GetComponent<WindowsOffline>().gold = Gold;
             WindowsOffline.GetComponent<WindowsOffline>()._target = BtnRevice;

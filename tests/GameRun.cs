@@ -15,6 +15,7 @@ namespace Tests
     public sealed class GameRun : IDisposable
     {
         readonly string saveFile = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".txt");
+        public string SaveFile => saveFile;
         public string Seed = "7";
         public string AdFill = "1";
 
