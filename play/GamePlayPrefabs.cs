@@ -160,7 +160,7 @@ namespace Play
         {
             var go = Go("ProjectileUltimate" + type, prefabs);
             go.Add<tk2dSprite>().SetSprite("ultimate_" + type);
-            go.Add<ProjectileUltimate>();
+            go.Add<ProjectileUltimate>().TypeOfProjectile = type;
             if (System.Array.IndexOf(ContactUltimates, type) >= 0) Box2D(go, 0.4f, 0.4f);
             if (type == 0)
             {

@@ -413,6 +413,9 @@ namespace Play
             game.SceneSpcFailure = sceneSpcFailure;
             ui.PlayerScript = player;
             ui._priceTxt = new TextMeshPro[0];
+            // Hero 13's ultimate is placed on the enemy without a target; its path still needs one.
+            foreach (var hero in heroes.Select(h => h.GetComponent<Hero>()).Where(h => h.ProjectileUltimate != null))
+                hero.ProjectileUltimate.GetComponent<ProjectileUltimate>().TargetTransform = game.TransformEnemy;
         }
     }
 }

@@ -63,7 +63,7 @@ namespace Play
         static void Tap()
         {
             var camera = Camera.main;
-            var spots = new[] { new Vector3(0.5f, -1.5f), new Vector3(-0.5f, -0.5f), new Vector3(0.5f, 1.5f), new Vector3(-3f, -5.5f) };
+            var spots = new[] { new Vector3(0.5f, -1.5f, 0), new Vector3(-0.5f, -0.5f, 0), new Vector3(0.5f, 1.5f, 0), new Vector3(-3f, -5.5f, 0) };
             foreach (var spot in spots)
             {
                 var screen = camera.WorldToScreenPoint(spot);

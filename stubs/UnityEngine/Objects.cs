@@ -62,7 +62,6 @@ namespace UnityEngine
             components.Add(transform);
             Engine.roots.Add(this);
         }
-        public GameObject() : this("New Game Object") { }
 
         public GameObject gameObject => this;
         public bool activeSelf => active;
@@ -138,7 +137,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Quaternion localRotation { get => localRot; set => localRot = value; }
         public Vector3 localScale { get => localScl; set => localScl = value; }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
         public Vector3 position
         {
@@ -208,7 +206,6 @@ namespace UnityEngine
                 }
             }
         }
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class YieldInstruction { }
@@ -258,6 +255,5 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if (c.owner == this) c.done = true; }
     }
 }

@@ -150,12 +150,11 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public bool isKinematic;
-        public float mass = 1;
         public float gravityScale = 1;
         public float drag;
 
-        /// <summary>A force for one physics step, as ForceMode2D.Force.</summary>
-        public void AddForce(Vector2 force) => velocity += force * (Time.fixedDeltaTime / mass);
+        /// <summary>A force on a body of mass 1 for one physics step, as ForceMode2D.Force.</summary>
+        public void AddForce(Vector2 force) => velocity += force * Time.fixedDeltaTime;
 
         internal void Step(float dt)
         {
@@ -219,7 +218,6 @@ namespace UnityEngine
 
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        public static float value => (float)rng.NextDouble();
 
         public static Vector2 insideUnitCircle
         {
@@ -236,7 +234,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Write(message?.ToString(), "", LogType.Log);
-        public static void LogWarning(object message) => Write(message?.ToString(), "", LogType.Warning);
 
         public static void LogError(object message)
         {
