@@ -50,7 +50,7 @@ namespace Tests
         {
             using var run = GameRun.Played(("Stage", "4"), ("Wave", "9"), ("PlayerLevel", "100"));
             var output = run.Play("tap", "wait 0.5", "show", "tap", "wait 0.3", "show");
-            var shows = Regex.Split(output, "> show");
+            var shows = GameRun.Shows(output);
             Assert.Contains("text SceneBossText(Clone)/Txt: BOSS BATTLE", shows[1]);
             Assert.Contains("text HUD/UI_Boss/UI_Time: 29.4", shows[1]);
             Assert.Contains(Math.Round(StageHealth(4) * 10 / 1000, 2) + "K HP", shows[1]);
@@ -85,7 +85,7 @@ namespace Tests
             using var run = GameRun.Played(("Stage", "4"), ("Wave", "9"), ("PlayerLevel", "100"));
             var output = run.Play("tap", "wait 1", "click LeaveBoss", "wait 1", "tap", "wait 1", "show",
                 "click FightBoss", "wait 1", "show", "wait 30", "show");
-            var shows = Regex.Split(output, "> show");
+            var shows = GameRun.Shows(output);
             Assert.Contains("TxtWave: 9/10", shows[1]);
             Assert.Contains("button HUD/UI_Boss/FightBoss", shows[1]);
             Assert.DoesNotContain("UI_Time", shows[1]);
@@ -103,7 +103,7 @@ namespace Tests
         {
             using var rich = GameRun.Played(("Stage", "4"), ("Wave", "9"), ("PlayerLevel", "100"), ("Jewel", "150"));
             var output = rich.Play("tap", "wait 1", "click BtnFreeze", "wait 0.5", "show", "click Dialog_FreezeTime/Content/BtnOK", "wait 0.1", "show", "wait 2", "show");
-            var shows = Regex.Split(output, "> show");
+            var shows = GameRun.Shows(output);
             Assert.Contains("text Dialog_FreezeTime/Content/TxtMessage: You need 100 Diamond to freeze BOSS", shows[1]);
             var frozen = GameRun.Text(shows[2], "UI_Time");
             Assert.Equal(frozen, GameRun.Text(shows[3], "UI_Time"));
@@ -111,7 +111,7 @@ namespace Tests
 
             using var poor = GameRun.Played(("Stage", "4"), ("Wave", "9"), ("PlayerLevel", "100"), ("Jewel", "99"));
             output = poor.Play("tap", "wait 1", "click BtnFreeze", "wait 0.5", "click Dialog_FreezeTime/Content/BtnOK", "wait 0.1", "show", "wait 2", "show");
-            shows = Regex.Split(output, "> show");
+            shows = GameRun.Shows(output);
             Assert.True(Number(GameRun.Text(shows[2], "UI_Time")) < Number(GameRun.Text(shows[1], "UI_Time")) - 1.5);
             Assert.Equal("99", GameRun.Text(shows[2], "TxtJewel"));
         }
@@ -156,7 +156,7 @@ namespace Tests
         {
             using var run = GameRun.Played(("Stage", "7"), ("Wave", "10"), ("PlayerLevel", "100"));
             var output = run.Play("tap", "wait 0.6", "show", "wait 1", "show", "wait 6");
-            var shows = Regex.Split(output, "> show");
+            var shows = GameRun.Shows(output);
             Assert.Contains("TxtAdCD: ADS 5", shows[1]);
             Assert.Contains("TxtAdCD: ADS 4", shows[2]);
             Assert.Contains("[ad] interstitial shown", shows[2]);
@@ -194,7 +194,7 @@ namespace Tests
         {
             using var win = GameRun.Played(("PlayerLevel", "250"));
             var output = win.Play("click BtnSlider", "wait 0.5", "click Tab3", "wait 0.5", "click Boss2/BtnFight", "wait 0.2", "show", "tap", "wait 0.3", "show", "wait 4");
-            var shows = Regex.Split(output, "> show");
+            var shows = GameRun.Shows(output);
             Assert.Contains("text SceneSpcBg(Clone)/Txt: SPECIAL BOSS", shows[1]);
             Assert.Contains("button HUD/UI_Boss/LeaveScp", shows[1]);
             Assert.DoesNotContain("TxtStage", shows[1]);

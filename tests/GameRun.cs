@@ -74,6 +74,9 @@ namespace Tests
             return matches[matches.Count - 1].Groups[1].Value;
         }
 
+        /// <summary>What each `show` printed, in order from 1; 0 is what came before the first.</summary>
+        public static string[] Shows(string output) => Regex.Split(output, "> show");
+
         public void Dispose() => File.Delete(saveFile);
     }
 }

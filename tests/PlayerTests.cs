@@ -8,14 +8,13 @@ namespace Tests
     /// <summary>Player jobs: tap damage upgrade, skins, active skills, auto-tap robots.</summary>
     public class PlayerTests
     {
-        static string[] Shows(string output) => Regex.Split(output, "> show");
 
         [Fact]
         public void GoldBuysATapDamageLevel()
         {
             using var run = GameRun.Played(("Gold", "10"));
             var output = run.Play("click BtnSlider", "wait 0.5", "click BtnUpgradePlayer", "wait 0.1", "show", "click BtnUpgradePlayer", "wait 0.1", "show");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             Assert.Contains("> click BtnUpgradePlayer\n[sound] effect_hero_upgrade", output.Replace("\r", ""));
             Assert.Contains("UIPlayer/TxtLevel: Lv. 2", shows[1]);
             Assert.Contains("TxtTapDamage: Tap Damage: 2", shows[1]);
@@ -41,7 +40,7 @@ namespace Tests
             using var run = GameRun.Played(("Gold", "20000"), ("Jewel", "15"));
             var output = run.Play("click BtnSlider", "wait 0.5", "click Skin1/BtnUpgrade", "wait 0.1", "show", "click Skin1/BtnUpgrade", "wait 0.1", "show",
                 "click Skin1/BtnUpgrade", "wait 0.1", "show");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             Assert.Contains("Skin1/TxtLevel: Lv. 1", shows[1]);
             Assert.Contains("TxtGold: 7.1K", shows[1]);
             Assert.Contains("Skin1/BtnUpgrade/Price/TxtPrice: 10", shows[1]);
@@ -69,7 +68,7 @@ namespace Tests
             using var run = GameRun.Played(("PlayerSkinUnlock", "1,0,0,0,0,0"), ("Jewel", "10"));
             var output = run.Play("click Skill1", "show", "wait 3", "show", "click Skill1", "wait 0.5", "show",
                 "click WindowsNotEnough/Content/BtnOK", "wait 1.5", "show");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             Assert.Contains("Skill1/Load/TxtTime: 00:10", shows[1]);
             Assert.Contains("Skill1/Load/TxtTime: 09:5", shows[2]);
             Assert.Contains("WindowsNotEnough/Content/TxtMessage: Reset all skills with 10", shows[3]);
@@ -84,7 +83,7 @@ namespace Tests
             using var run = GameRun.Played(("PlayerSkinUnlock", "1,0,0,0,0,0"), ("PlayerSkinTime", "300,0,0,0,0,0"), ("Jewel", "5"));
             var output = run.Play("click Skill2", "wait 0.5", "show", "click Dialog_Message/Content/BtnOK", "wait 1", "show",
                 "click BtnSlider", "wait 0.5", "click Skill1", "wait 0.5", "click WindowsNotEnough/Content/BtnOK", "wait 1", "show");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             Assert.Contains("Dialog_Message/Content/TxtMessage: You want to Upgrade Your Skill?", shows[1]);
             Assert.Contains("button SliderAnchor/Slider/Tabs/Tab0 [ui_btn_bg_b]", shows[2]);
             Assert.Contains("PlayerTab/Skin2/TxtName", shows[2]);
@@ -97,7 +96,7 @@ namespace Tests
         {
             using var run = GameRun.Played(("PlayerSkinUnlock", "0,0,0,0,1,0"), ("PlayerLevel", "100"));
             var output = run.Play("show", "click Skill5", "wait 1", "show", "wait 30", "show");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             Assert.Contains("Tap Damage: 13.15K", shows[1]);
             Assert.Contains("Tap Damage: 13.81K", shows[2]);
             Assert.Matches("Skill5/Load/TxtTime: 00:2[89]", shows[2]);
@@ -112,7 +111,7 @@ namespace Tests
             var output = run.Play("click BtnRobot", "wait 0.5", "click Robot1/BtnOpen", "wait 2", "show",
                 "click Robot1/BtnOpen", "wait 2", "show", "click Robot1/BtnOpen", "wait 0.5", "click Robot2/BtnOpen", "wait 0.5", "show",
                 "click Dialog_Message/Content/BtnOK", "wait 0.5", "show");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             Assert.Contains("Robot1/BtnOpen/TxtButton: PAUSE", shows[1]);
             Assert.Contains("HUD/UI_AutoTime: 00:09:5", shows[1]);
             Assert.Contains("TxtJewel: 600", shows[1]);
@@ -136,7 +135,7 @@ namespace Tests
 
             using var ending = GameRun.Played(("AutoTime", "2,0,0"), ("isAuto", "1"));
             output = ending.Play("show", "wait 3", "show", "wait 1");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             Assert.Contains("HUD/UI_AutoTime: 00:00:0", shows[1]);
             Assert.DoesNotContain("UI_AutoTime", shows[2]);
             Assert.DoesNotContain("effect_player_attack", output.Substring(output.LastIndexOf("> wait 1")));

@@ -90,7 +90,7 @@ namespace Tests
             using var run = GameRun.Played();
             var output = run.Play("key escape", "show", "click BtnNo", "wait 1", "show",
                 "key escape", "wait 0.5", "tap", "wait 0.5", "show", "key escape", "wait 0.5", "click BtnYes", "show");
-            var shows = Regex.Split(output, "> show");
+            var shows = GameRun.Shows(output);
             Assert.Contains("Do you want to quit?", shows[1]);
             Assert.DoesNotContain("Do you want to quit?", shows[2]);
             Assert.DoesNotContain("Do you want to quit?", shows[3]);
@@ -104,7 +104,7 @@ namespace Tests
             using var run = GameRun.Played();
             var output = run.Play("click BtnSetting", "wait 1", "show", "click BtnAudio", "show", "click BtnRate", "click BtnFacebook", "tap",
                 "click BtnSetting", "wait 1", "show");
-            var shows = Regex.Split(output, "> show");
+            var shows = GameRun.Shows(output);
             Assert.Contains("button HUD/Options/BtnAudio [ui_btn_sound_a]", shows[1]);
             Assert.Contains("button HUD/Options/BtnAudio [ui_btn_sound_c]", shows[2]);
             // With the audio off, no sound plays any more.
@@ -139,7 +139,7 @@ namespace Tests
         {
             using var run = GameRun.Played(("Gold", "10"), ("Stage", "10"));
             var output = run.Play("show", "click BtnSlider", "wait 1", "click BtnUpgradePlayer", "wait 1", "show");
-            var shows = Regex.Split(output, "> show");
+            var shows = GameRun.Shows(output);
             Assert.Contains("text HUD/BtnAchievement/NotifiAchieve: !", shows[1]);
             Assert.Contains("text SliderAnchor/Slider/BtnSlider/NotifiSlider: !", shows[1]);
             // Ten gold buys one level (5.8), and what is left buys nothing.
@@ -154,7 +154,7 @@ namespace Tests
             using var run = GameRun.Played();
             var output = run.Play("show", "click BtnSlider", "wait 1", "show", "click Tab3", "wait 0.5", "show",
                 "click BtnSlider", "wait 0.5", "show", "click BtnShop", "wait 0.5", "show");
-            var shows = Regex.Split(output, "> show");
+            var shows = GameRun.Shows(output);
             Assert.DoesNotContain("PlayerTab", shows[1]);
             Assert.Contains("text SliderAnchor/Slider/PlayerTab/UIPlayer/TxtLevel: Lv. 1", shows[2]);
             Assert.Contains("text SliderAnchor/Slider/BossTab/TxtRemaining: Remaining: 3 (VIP0: +0)", shows[3]);
@@ -169,7 +169,7 @@ namespace Tests
         {
             using var run = new GameRun();
             var output = run.Launch("wait 1", "tap", "show", "tap", "show", "tap", "tap", "show");
-            var shows = Regex.Split(output, "> show");
+            var shows = GameRun.Shows(output);
             Assert.Contains("text Tips/Tip1:", shows[1]);
             Assert.Contains("text Tips/Tip2:", shows[2]);
             Assert.DoesNotContain("Tips/", shows[3]);

@@ -10,7 +10,6 @@ namespace Tests
     /// <summary>Shop and reward jobs: egg beater, bank and store, buy gold and VIP, tavern, weekday gift, achievements, offline gold.</summary>
     public class ShopTests
     {
-        static string[] Shows(string output) => Regex.Split(output, "> show");
         static double Number(string s) => double.Parse(s, CultureInfo.InvariantCulture);
 
         [Fact]
@@ -19,7 +18,7 @@ namespace Tests
             using var run = GameRun.Played(("Jewel", "530"));
             var output = run.Play("click BtnEggBeater", "wait 0.5", "click Btn30", "wait 0.5", "show", "click WindowsUI30(Clone)/Content/BtnOK", "wait 4", "show",
                 "click Btn500", "wait 2", "show", "click WindowsUI50(Clone)/Content/BtnOK", "wait 4", "show");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             int gift = int.Parse(GameRun.Text(shows[1], "WindowsUI30(Clone)/Content/TxtNumber"));
             Assert.Contains("TxtJewel: 500", shows[1]);
             // OK pays the gift (jewels, crystals or souls) and opens the egg beater again.
@@ -46,7 +45,7 @@ namespace Tests
         {
             using var run = GameRun.Played(("Jewel", "29"));
             var output = run.Play("click BtnEggBeater", "wait 0.5", "click Btn30", "wait 0.5", "show", "click Dialog_BuyMore/Content/BtnOK", "wait 1", "show");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             Assert.Contains("Dialog_BuyMore/Content/TxtMessage: Not enough diamond. Are you buy more diamond?", shows[1]);
             Assert.DoesNotContain("WindowsEggBeater", shows[1]);
             Assert.Contains("button SliderAnchor/Slider/Tabs/Tab4 [ui_btn_bg_b]", shows[2]);
@@ -60,7 +59,7 @@ namespace Tests
             var output = run.Play("click BtnBuyGold", "wait 0.5", "show", "click UI_BuyGold/Content/BtnChange1", "wait 4",
                 "click UI_BuyGold/Content/BtnChange2", "wait 4", "click UI_BuyGold/Content/BtnChange1", "wait 0.5", "click UI_BuyGold/Content/BtnClose", "wait 0.5",
                 "show", "click BtnShop", "wait 0.5", "click Buy180Diamond", "wait 4", "show");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             double offer = 2.96 * 1000 * Math.Pow(1.6, 2);
             Assert.Contains("UI_BuyGold/Content/Offer/TxtGoldChange: Get " + Math.Round(offer / 1000, 2) + "K Gold", shows[1]);
             Assert.DoesNotContain("UI_BuyGold", shows[2]);
@@ -100,7 +99,7 @@ namespace Tests
             using var run = GameRun.Played();
             var output = run.Play("click BtnBuyGold", "wait 0.5", "show", "click UI_BuyGold/Content/BtnClose", "wait 0.5",
                 "click BtnVIP", "wait 0.5", "show", "click UI_VIP/Content/BtnClose", "wait 0.5", "show");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             Assert.Contains("button UI_BuyGold/Content/BtnChange1", shows[1]);
             Assert.DoesNotContain("UI_BuyGold", shows[2]);
             Assert.Contains("text UI_VIP/Content/TxtVip:", shows[2]);
@@ -114,7 +113,7 @@ namespace Tests
             var output = run.Play("click BtnSlider", "wait 0.5", "click Tab2", "wait 0.5", "show", "click BtnNormal", "wait 0.5", "show",
                 "click BtnNewHero", "wait 0.5", "click BtnSlider", "wait 0.5", "click Tab2", "wait 0.5", "click BtnNormal", "wait 0.5", "show",
                 "click Dialog_Message/Content/BtnOK", "wait 0.5", "show");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             Assert.Contains("TavernTab/BtnNormal/Notifi: !", shows[1]);
             Assert.Contains("TavernTab/BtnSpecial/TxtTime: 05 : 59 : 5", shows[1]);
             var hero = Regex.Match(shows[2], @"WindowsNewHero\(Clone\)/Content/Hero(\d+)/TxtName").Groups[1].Value;
@@ -140,7 +139,7 @@ namespace Tests
         {
             using var run = GameRun.Played();
             var output = run.Play("click BtnDailyGift", "wait 0.5", "show", "click BtnAccept", "wait 4", "show");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             var today = DateTime.Now.DayOfWeek;
             Assert.Contains("WindowsDailyGift/Content/Txt: Today: " + today + " | Reward:", shows[1]);
             Assert.Contains("WindowsDailyGift/Content/BtnAccept [ui_btn_upgrade_star_disable] (cannot be pressed)", shows[2]);
@@ -164,7 +163,7 @@ namespace Tests
         {
             using var run = GameRun.Played(("Stage", "10"));
             var output = run.Play("click BtnAchievement", "wait 0.5", "show", "click Goal1/BtnClaim", "wait 4", "show", "click Goal1/BtnClaim", "wait 4", "show");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             Assert.Contains("Goal1/TxtDesc: Complete level", shows[1]);
             Assert.Contains("Goal1/TxtMission: 10 / 10", shows[1]);
             Assert.Contains("Goal1/BtnClaim [ui_btn_green_normal]", shows[1]);
@@ -191,7 +190,7 @@ namespace Tests
             using var run = GameRun.Played(("Jewel", "0"));
             run.Set(AwayFor(65.5));
             var output = run.Play("wait 1.5", "show", "click BtnRevice", "wait 0.5", "show", "click BtnX1", "wait 4", "show");
-            var shows = Shows(output);
+            var shows = GameRun.Shows(output);
             Assert.Contains("button HUD/OfflineGold/BtnRevice", shows[1]);
             Assert.Contains("WindowsOffline/Content/TxtGold: 650", shows[2]);
             Assert.Contains("TxtGold: 650", shows[3]);
