@@ -206,7 +206,6 @@ namespace UnityEngine
             catch (Exception e) { c.done = true; Debug.LogException(e); return; }
             var y = c.routine.Current;
             c.startFrame = Time.frameCount;
-            c.waitingFor = y as Coroutine;
             c.resumeAt = Time.timeAsDouble + (y is WaitForSeconds w ? w.seconds : 0);
         }
 
@@ -247,9 +246,7 @@ namespace UnityEngine
             {
                 if (c.done) continue;
                 if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
-                bool ready = c.waitingFor != null ? c.waitingFor.done
-                    : c.startFrame < Time.frameCount && Time.timeAsDouble + Epsilon >= c.resumeAt;
-                if (ready) Step(c);
+                if (c.startFrame < Time.frameCount && Time.timeAsDouble + Epsilon >= c.resumeAt) Step(c);
             }
             coroutines.RemoveAll(c => c.done);
 

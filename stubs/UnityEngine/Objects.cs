@@ -222,7 +222,6 @@ namespace UnityEngine
         internal readonly IEnumerator routine;
         internal double resumeAt;
         internal int startFrame;
-        internal Coroutine waitingFor;
         internal bool done;
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; this.routine = routine; }
     }
