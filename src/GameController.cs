@@ -323,6 +323,7 @@ public class GameController : MonoBehaviour
 
         Enemy_Clone.GetComponent<Enemy>().Init(health);
 
+        CancelInvoke("CountDownTimeBoss");
         Invoke("CountDownTimeBoss", 0);
 
         Enemy_Clone.GetComponent<Enemy>().OnHited += EnemyHealthScript.OnEnemyHited;

@@ -235,7 +235,7 @@ public class Player : MonoBehaviour
         // value.
         transform.localScale = new Vector3(3.0f, 3.0f, 3.0f);
         yield return new WaitForSeconds(0.1f);
-        Attack((GetDamagePlayer() + GetDamagePercentDPS()) * 10);
+        Attack((GetDamagePlayer() + GetDamagePercentDPS()) * PlayerProperties.PlayerSkinProperty[0]);
         yield return new WaitForSeconds(1.0f);
         transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         SkillActive[0] = false;

@@ -216,6 +216,7 @@ public class WindowsAutotap : MonoBehaviour
 					this.SpriteUp[i].SetSprite("ui_tavern_btn_free_3");
 					this.SpriteDown[i].SetSprite("ui_tavern_btn_free_3");
 					this.TextTime[i].gameObject.SetActive(true);
+					this._uicontroller.Auto_Cancel();
 					this._uicontroller.Auto_Invoke();
 					PlayerProperties.isAuto = true;
 					this.Light.SetActive(true);

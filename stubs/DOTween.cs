@@ -322,12 +322,11 @@ namespace DG.Tweening
     {
         public List<Vector3> wps = new List<Vector3>();
         public float duration = 10;
-        public PathType pathType = PathType.CatmullRom;
         [NonSerialized] public Tween tween;
 
         void Awake()
         {
-            tween = new PathTweener(transform, wps, duration, pathType, false) { paused = true };
+            tween = new PathTweener(transform, wps, duration, PathType.CatmullRom, false) { paused = true };
         }
 
         public void DOPlay() => tween.paused = false;

@@ -103,7 +103,6 @@ public class tk2dSpriteAnimationClip
 public class tk2dSpriteAnimator : MonoBehaviour
 {
     public tk2dSpriteAnimationClip DefaultClip;
-    public bool playAutomatically = true;
     public event Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int> AnimationEventTriggered;
     float clipTime;
     int lastFrame = -1;
@@ -111,7 +110,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
     public tk2dSpriteAnimationClip CurrentClip { get; private set; }
 
-    void Awake() { if (playAutomatically) Play(DefaultClip); }
+    void Awake() => Play(DefaultClip);
 
     public void Play(tk2dSpriteAnimationClip clip)
     {

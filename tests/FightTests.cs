@@ -203,10 +203,15 @@ namespace Tests
             Assert.StartsWith("0,5,0,", win.Save["HeroSoul"]);
             Assert.Equal("2", win.Save["BossFight"]);
 
-            using var loss = GameRun.Played();
-            output = loss.Play("click BtnSlider", "wait 0.5", "click Tab3", "wait 0.5", "click Boss1/BtnFight", "wait 30.2", "show");
-            Assert.Contains("text SceneSpcFailure(Clone)/Txt: DEFEAT", output);
-            Assert.Equal("1/10", GameRun.Text(output, "TxtWave"));
+            // Begun during the stage boss, the fight still lasts its 30 s.
+            using var loss = GameRun.Played(("Stage", "4"), ("Wave", "9"), ("PlayerLevel", "100"));
+            output = loss.Play("tap", "wait 1", "click BtnSlider", "wait 0.5", "click Tab3", "wait 0.5", "click Boss1/BtnFight",
+                "wait 29.5", "show", "wait 0.7", "show");
+            shows = GameRun.Shows(output);
+            Assert.Contains("text HUD/UI_Boss/UI_Time: 0.4", shows[1]);
+            Assert.DoesNotContain("DEFEAT", shows[1]);
+            Assert.Contains("text SceneSpcFailure(Clone)/Txt: DEFEAT", shows[2]);
+            Assert.Equal("9/10", GameRun.Text(output, "TxtWave"));
 
             using var leave = GameRun.Played();
             output = leave.Play("click BtnSlider", "wait 0.5", "click Tab3", "wait 0.5", "click Boss1/BtnFight", "wait 1", "click LeaveScp", "wait 0.5", "show");

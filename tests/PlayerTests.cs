@@ -37,9 +37,9 @@ namespace Tests
         [Fact]
         public void SkinsUnlockWithGoldAndUpgradeWithJewels()
         {
-            using var run = GameRun.Played(("Gold", "20000"), ("Jewel", "15"));
+            using var run = GameRun.Played(("Gold", "20000"), ("Jewel", "15"), ("Stage", "5"));
             var output = run.Play("click BtnSlider", "wait 0.5", "click Skin1/BtnUpgrade", "wait 0.1", "show", "click Skin1/BtnUpgrade", "wait 0.1", "show",
-                "click Skin1/BtnUpgrade", "wait 0.1", "show");
+                "click Skin1/BtnUpgrade", "wait 0.1", "show", "click BtnSlider", "wait 0.5", "click Skill1", "wait 0.3", "show");
             var shows = GameRun.Shows(output);
             Assert.Contains("Skin1/TxtLevel: Lv. 1", shows[1]);
             Assert.Contains("TxtGold: 7.1K", shows[1]);
@@ -50,6 +50,8 @@ namespace Tests
             // Five jewels do not buy the 20-jewel level.
             Assert.Contains("Skin1/TxtLevel: Lv. 2", shows[3]);
             Assert.StartsWith("1,0,", run.Save["PlayerSkinUnlock"]);
+            // The skill hits x20 on the level-1 tap of 1.05.
+            Assert.Contains("HP_1(Clone): 21", shows[4]);
         }
 
         [Fact]
@@ -110,7 +112,7 @@ namespace Tests
             using var run = GameRun.Played(("Jewel", "700"));
             var output = run.Play("click BtnRobot", "wait 0.5", "click Robot1/BtnOpen", "wait 2", "show",
                 "click Robot1/BtnOpen", "wait 2", "show", "click Robot1/BtnOpen", "wait 0.5", "click Robot2/BtnOpen", "wait 0.5", "show",
-                "click Dialog_Message/Content/BtnOK", "wait 0.5", "show");
+                "click Dialog_Message/Content/BtnOK", "wait 0.5", "show", "wait 10", "show");
             var shows = GameRun.Shows(output);
             Assert.Contains("Robot1/BtnOpen/TxtButton: PAUSE", shows[1]);
             Assert.Contains("HUD/UI_AutoTime: 00:09:5", shows[1]);
@@ -123,6 +125,7 @@ namespace Tests
             Assert.Contains("Robot1/BtnOpen/TxtButton: OPEN", shows[4]);
             Assert.Contains("HUD/UI_AutoTime: 00:59:59", shows[4]);
             Assert.Contains("TxtJewel: 100", shows[4]);
+            Assert.Contains("HUD/UI_AutoTime: 00:59:49", shows[5]);
         }
 
         [Fact]

@@ -82,13 +82,13 @@ namespace UnityEngine
 
         internal static void Deactivate(GameObject go)
         {
-            foreach (var b in go.components.OfType<MonoBehaviour>().ToList()) Sleep(b, true);
+            foreach (var b in go.components.OfType<MonoBehaviour>().ToList()) Sleep(b);
             foreach (var child in go.transform.children.ToList()) Deactivate(child.gameObject);
         }
 
-        internal static void Sleep(MonoBehaviour b, bool stopCoroutines)
+        internal static void Sleep(MonoBehaviour b)
         {
-            if (stopCoroutines) foreach (var c in coroutines) if (c.owner == b) c.done = true;
+            foreach (var c in coroutines) if (c.owner == b) c.done = true;
             b.visible = false;
             if (!b.live) return;
             b.live = false;
@@ -114,7 +114,7 @@ namespace UnityEngine
             }
             else if (obj is Component c)
             {
-                if (c is MonoBehaviour b) { Sleep(b, true); if (b.awoken) CallMessage(b, "OnDestroy"); }
+                if (c is MonoBehaviour b) { Sleep(b); if (b.awoken) CallMessage(b, "OnDestroy"); }
                 c.gameObject.components.Remove(c);
                 Forget(c);
             }
@@ -238,7 +238,7 @@ namespace UnityEngine
             var due = invokes.Where(i => i.due <= Time.timeAsDouble + Epsilon).OrderBy(i => i.due).ToList();
             foreach (var i in due)
             {
-                invokes.Remove(i);
+                if (!invokes.Remove(i)) continue;
                 if (!i.target.destroyed) CallMessage(i.target, i.method);
             }
 

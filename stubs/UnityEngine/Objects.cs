@@ -63,7 +63,6 @@ namespace UnityEngine
             Engine.roots.Add(this);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => !destroyed && active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
@@ -119,11 +118,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public void SendMessage(string methodName, SendMessageOptions options) => gameObject.SendMessage(methodName, null, options);
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            gameObject.SendMessage(methodName, value, options);
     }
 
     public class Transform : Component
@@ -193,19 +188,7 @@ namespace UnityEngine
     {
         [SerializeField] bool m_Enabled = true;
 
-        public bool enabled
-        {
-            get => m_Enabled;
-            set
-            {
-                if (m_Enabled == value) return;
-                m_Enabled = value;
-                if (this is MonoBehaviour b && gameObject.activeInHierarchy)
-                {
-                    if (value) Engine.Wake(b); else Engine.Sleep(b, false);
-                }
-            }
-        }
+        public bool enabled => m_Enabled;
     }
 
     public class YieldInstruction { }

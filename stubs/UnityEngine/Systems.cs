@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime => deltaTime;
         public static double timeAsDouble { get; internal set; }
-        public static float time => (float)timeAsDouble;
         public static float timeSinceLevelLoad { get; internal set; }
         public static int frameCount { get; internal set; }
     }
@@ -103,8 +102,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public Transform transform => collider.transform;
     }
 
     public static class Physics
@@ -115,7 +112,7 @@ namespace UnityEngine
             var box = Engine.ActiveObjects().SelectMany(go => go.components.OfType<BoxCollider>())
                 .Where(b => b.enabled && b.Contains(ray.origin))
                 .OrderBy(b => b.transform.position.z).FirstOrDefault();
-            hit = new RaycastHit { collider = box, point = ray.origin };
+            hit = new RaycastHit { collider = box };
             return box != null;
         }
     }
