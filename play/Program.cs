@@ -99,8 +99,8 @@ namespace Play
             var onScreen = Engine.ActiveObjects().Where(go => camera.Sees(go.transform.position)).ToList();
             foreach (var go in onScreen)
             {
-                string text = go.GetComponent<TMP_Text>() is TMP_Text t && t.enabled ? t.text
-                    : go.GetComponent<tk2dTextMesh>() is tk2dTextMesh m && m.enabled ? m.shownText : null;
+                string text = go.GetComponent<TMP_Text>() is TMP_Text t ? t.text
+                    : go.GetComponent<tk2dTextMesh>() is tk2dTextMesh m ? m.shownText : null;
                 if (!string.IsNullOrEmpty(text))
                     Engine.Print("text " + Engine.PathOf(go) + ": " + ColourTags.Replace(text, "").Replace("\n", " | "));
             }

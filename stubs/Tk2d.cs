@@ -69,7 +69,7 @@ public class tk2dUIItem : MonoBehaviour
     public bool Pressable =>
         gameObject.activeInHierarchy && GetComponent<BoxCollider>() is BoxCollider box && box.enabled &&
         Camera.main is Camera view && view.Sees(transform.position) &&
-        Engine.ActiveObjects().Select(go => go.GetComponent<tk2dUICamera>()).Where(c => c != null && c.enabled).All(c => c.Reaches(gameObject.layer));
+        Engine.ActiveObjects().Select(go => go.GetComponent<tk2dUICamera>()).Where(c => c != null).All(c => c.Reaches(gameObject.layer));
 
     /// <summary>The host's touch on this item: the touch lands this frame, and the item sends its message if it can be pressed.</summary>
     public void Touch()

@@ -73,7 +73,7 @@ namespace UnityEngine
         {
             if (building || b.destroyed || !b.gameObject.activeInHierarchy) return;
             if (!b.awoken) { b.awoken = true; CallMessage(b, "Awake"); }
-            if (b.enabled && !b.live && !b.destroyed && b.gameObject.activeInHierarchy)
+            if (!b.live && !b.destroyed && b.gameObject.activeInHierarchy)
             {
                 b.live = true;
                 CallMessage(b, "OnEnable");

@@ -186,9 +186,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [SerializeField] bool m_Enabled = true;
-
-        public bool enabled => m_Enabled;
     }
 
     public class YieldInstruction { }
