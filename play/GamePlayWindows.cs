@@ -299,7 +299,7 @@ namespace Play
             return w.root;
         }
 
-        /// <summary>The new-hero window prefab: one display per hero, the OK button on the Tutorial layer.</summary>
+        /// <summary>The new-hero window prefab: one display per hero and the OK button.</summary>
         GameObject MakeNewHero(string name, int index)
         {
             var w = Window(name, prefabs, -6, 4, 4);
@@ -313,8 +313,7 @@ namespace Play
                 Text("TxtName", h, 0, -0.8f, "New hero: " + HeroProperties.Name[i]);
                 return h;
             }).ToArray();
-            var ok = Button("BtnNewHero", w.root, 0, -1.5f, n, "OnClickOK", "ui_btn_green_normal");
-            ok.layer = LayerMask.NameToLayer("Tutorial");
+            Button("BtnNewHero", w.root, 0, -1.5f, n, "OnClickOK", "ui_btn_green_normal");
             return w.root;
         }
 

@@ -16,6 +16,7 @@ public class DialogController : MonoBehaviour {
 	public WindowsAutotap _windowsAutotap;
 	GameController _gamecontroller;
 	UIController _uiController;
+	bool isAnswered;
 
 	void Start()
 	{
@@ -25,6 +26,7 @@ public class DialogController : MonoBehaviour {
 	void OnEnable()
 	{
 		txtMessage.text = strMessage;
+		isAnswered = false;
 		// Shifts the content left by 1.5 while the slider is open, and centres it otherwise.
 		if (UIController._bSlider) {
 			Content.transform.localPosition = new Vector3(-1.5f ,0 ,0);
@@ -43,7 +45,9 @@ public class DialogController : MonoBehaviour {
 	{
 		// Cases 0 and 5 open the slider if needed, close the skill window and select button 0 or
 		// 4; cases 1 and 2 spawn the new-hero UI; case 3 spends 100 jewels to freeze time; case 4
-		// adds an auto-tapper.
+		// adds an auto-tapper. Only the first click acts: later ones during the zoom-out do nothing.
+		if (isAnswered) return;
+		isAnswered = true;
 		switch (IndexDialog) {
 		case 0:
 			if (!UIController._bSlider)

@@ -102,9 +102,11 @@ public class GameController : MonoBehaviour
         {
             // Enemy health grows by ×1.57 per stage up to stage 156, and by ×1.17 per stage after
             // that. For example, stage 2 gives 18.5 × 1.57² ≈ 45.6 health. The gold factor stops
-            // rising at stage 150, so stage 2 gold ≈ 45.6 × 0.0209 ≈ 0.95.
+            // rising at stage 150, so stage 2 gold ≈ 45.6 × 0.0209 ≈ 0.95, before the bonuses that
+            // a stage advance also applies.
             baseHealth = 18.5 * Math.Pow(1.57, Math.Min(GameVariables.Stage, 156)) * Math.Pow(1.17, Math.Max(GameVariables.Stage - 156, 0));
             baseGold = baseHealth * (0.02 + 0.00045 * Math.Min(GameVariables.Stage, 150));
+            baseGold *= PlayerProperties.PlayerSkinPercentage[5] * GameVariables.IncreaseGoldPercent * GameVariables.AutoRewardGold * (GameVariables.Vip > 0 ? GameVariables.VipProperty[2] : 1f);
         }
 
         SpawnEnemy();
@@ -844,9 +846,9 @@ public class GameController : MonoBehaviour
                     randomHero.GetComponent<UI_BtnHero>().HeroID = GameVariables.UnlockIndex;
                     GameVariables.Unlocks[GameVariables.UnlockIndex] = 1;
 
-                    // Each unlock raises the required boss count by 2. Once it exceeds 21, it is
-                    // set back to 21.
-                    GameVariables.MaxBossUnlockHero = GameVariables.MaxBossUnlockHero > 21 ? 21 : GameVariables.MaxBossUnlockHero + 2;
+                    // Each unlock raises the required boss count by 2. Once it reaches 21, it stays
+                    // at 21.
+                    GameVariables.MaxBossUnlockHero = GameVariables.MaxBossUnlockHero >= 21 ? 21 : GameVariables.MaxBossUnlockHero + 2;
                     GameVariables.IntCountBossKilledUnlockHero = 0;
                     GameVariables.UnlockIndex++;
                     if (GameVariables.UnlockIndex < 15)

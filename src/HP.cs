@@ -11,12 +11,12 @@ public class HP : MonoBehaviour {
 	
 	private void Start(){
 		TxtHP.text = Util.DoubleConvert(fHP, 2);
-		// All tweens start at time 0 and overlap, so the whole popup lasts 1 second; the 0.5s
-		// scale-up is overridden by the 1s scale back to 1.
+		// The whole popup lasts 1 second: it grows for 0.5s, then scales back to 1 in the next 0.5s
+		// while it rises and fades.
 		DOTween.Sequence()
 			.Insert(0, transform.DOScale(new Vector3(1.5f, 1.5f, 1.5f), 0.5f))
 			.Insert(0, transform.DOMoveY(transform.position.y + 2f, 1f).SetEase(Ease.Linear))
-			.Insert(0, transform.DOScale(new Vector3(1f, 1f, 1f), 1f))
+			.Insert(0.5f, transform.DOScale(new Vector3(1f, 1f, 1f), 0.5f))
 			.Insert(0, TxtHP.DOFade(0, 1f).SetEase(Ease.InBack))
 			.OnComplete(OnComplete);
 	}

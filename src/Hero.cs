@@ -198,9 +198,12 @@ public class Hero : MonoBehaviour {
 					ProjectileUltimate_Clone.transform.position = TransformEnemy.position;
 					ProjectileUltimate_Clone.transform.rotation = Quaternion.identity;
 					Destroy(ProjectileUltimate_Clone, 1f);
-					// These cases hit through GetChild(0) without checking childCount, and use raw
-					// HeroDamage times 2 without the percent bonuses in GetDamageOfHero.
-					TransformEnemy.GetChild(0).gameObject.GetComponent<Enemy>().EnemyHit(2, HeroProperties.HeroDamage[TypeOfHero] * 2);
+					// These cases hit the first child, when there is one, with raw HeroDamage times 2
+					// without the percent bonuses in GetDamageOfHero.
+					if (TransformEnemy.childCount > 0)
+					{
+						TransformEnemy.GetChild(0).gameObject.GetComponent<Enemy>().EnemyHit(2, HeroProperties.HeroDamage[TypeOfHero] * 2);
+					}
 				break;
 				case 8:
 					// Three projectiles spawned 0.25 seconds apart at x offsets 2, 4 and 6 above
@@ -237,7 +240,10 @@ public class Hero : MonoBehaviour {
 					ProjectileUltimate_Clone.transform.position = TransformEnemy.position;
 					ProjectileUltimate_Clone.transform.rotation = Quaternion.identity;
 					Destroy(ProjectileUltimate_Clone, 1f);
-					TransformEnemy.GetChild(0).gameObject.GetComponent<Enemy>().EnemyHit(2, HeroProperties.HeroDamage[TypeOfHero] * 2);
+					if (TransformEnemy.childCount > 0)
+					{
+						TransformEnemy.GetChild(0).gameObject.GetComponent<Enemy>().EnemyHit(2, HeroProperties.HeroDamage[TypeOfHero] * 2);
+					}
 				break;
 				case 14:
 					ProjectileUltimate_Clone = Instantiate(ProjectileUltimate);
@@ -325,7 +331,10 @@ public class Hero : MonoBehaviour {
 						ProjectileUltimate_Clone.GetComponent<ProjectileUltimate>().TargetTransform = TransformEnemy;
 						Destroy(ProjectileUltimate_Clone, 1f);
 					}
-					TransformEnemy.GetChild(0).gameObject.GetComponent<Enemy>().EnemyHit(2, HeroProperties.HeroDamage[TypeOfHero] * 2);
+					if (TransformEnemy.childCount > 0)
+					{
+						TransformEnemy.GetChild(0).gameObject.GetComponent<Enemy>().EnemyHit(2, HeroProperties.HeroDamage[TypeOfHero] * 2);
+					}
 				break;
 				case 26:
 				break;
@@ -435,7 +444,10 @@ public class Hero : MonoBehaviour {
 	// Hàm chức năng dùng để tái sử dụng
 	void OnComplete4Callback(Vector3 _position)
 	{
-		TransformEnemy.GetChild(0).gameObject.GetComponent<Enemy>().EnemyHit(2, HeroProperties.HeroDamage[TypeOfHero] * 2);
+		if (TransformEnemy.childCount > 0)
+		{
+			TransformEnemy.GetChild(0).gameObject.GetComponent<Enemy>().EnemyHit(2, HeroProperties.HeroDamage[TypeOfHero] * 2);
+		}
 		transform.position = _position;
 	}
 

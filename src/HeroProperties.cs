@@ -41,7 +41,7 @@ public class HeroProperties
     /// </summary>
     public static double[] HeroBaseCost = BaseCosts();
     // Declared before the table that reads them: static fields start in order.
-    static readonly int[] SkillLevel = { 10, 25, 50, 100, 200, 400, 800, 1000 };
+    static readonly int[] SkillLevel = { 10, 25, 50, 100, 200, 400, 800, 999 };
     /// <summary>
     /// Bonus by kind: percent for kinds 1 to 9, the DPS share added as it is for kind 10.
     /// </summary>

@@ -128,9 +128,10 @@ public class UIDailyGift : MonoBehaviour
 			BtnUpNormalOpen.SetSprite ("ui_tavern_btn_free_3");
 			BtnDownNormalOpen.SetSprite ("ui_tavern_btn_free_3");
 			// 10800 seconds is three hours. Setting it before the call to Normal_Invoke starts the
-			// countdown loop again.
+			// countdown loop again; a call still pending from the last second is cancelled first.
 			GameVariables.NormalTime = 10800;
 
+			CancelInvoke ("Normal_Invoke");
 			Normal_Invoke ();
 			_UIController.onClickOutSlider ();
 
@@ -154,6 +155,7 @@ public class UIDailyGift : MonoBehaviour
 			// 21600 seconds is six hours.
 			GameVariables.SpecialTime = 21600;
 
+			CancelInvoke ("Special_Invoke");
 			Special_Invoke ();
 			_UIController.onClickOutSlider ();
 			GameObject Panel = Instantiate (UI_NewHero) as GameObject;

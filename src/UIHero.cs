@@ -330,7 +330,7 @@ public class UIHero : MonoBehaviour
 				Panel.transform.GetChild (0).GetChild (0).gameObject.GetComponent<TMPro.TextMeshPro> ().text = "LV " + LevelUnlock [0];
 				UI_Skill_List.Add (Panel);
 			} else {
-				for (int i = 1; i < LevelUnlock.Length; i++) {
+				for (int i = 1; i <= LevelUnlock.Length; i++) {
 					if (HeroProperties.HeroLevel [heroID] == LevelUnlock [i - 1]) {
 						IncreaseHeroUnlockSkillProperty (heroID, i - 1);
 

@@ -112,7 +112,8 @@ public class UISkin : MonoBehaviour
         else if (PlayerProperties.PlayerSkinLevel[index] < 10)
         {
             IconFrame.SetSprite("ui_icon_diamond");
-            TxtSkinIncrease.text = "+5";
+            // The same step OnClickSkinUpgrade adds: 10 for slot 0, 20 for slot 3, 5 for the others.
+            TxtSkinIncrease.text = "+" + (index == 0 ? 10 : index == 3 ? 20 : 5);
             // Same formula as GetPrice: 10 * 2^(level-1), so level 1 costs 10, level 5 costs 160
             // and level 9 costs 2560.
             TxtSkinPrice.text = Util.DoubleConvert(Mathf.Pow(2, (PlayerProperties.PlayerSkinLevel[index]-1))*10,2);

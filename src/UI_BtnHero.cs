@@ -31,7 +31,7 @@ public class UI_BtnHero : MonoBehaviour
         // overlay is closed and reopened so it points at the new button.
         if (GameVariables.TutorialIndex == 8)
         {
-            (UI_New_Hero.transform.FindChild("BtnNewHero")).gameObject.layer = LayerMask.NameToLayer("Tutorial");
+            (clone.transform.FindChild("BtnNewHero")).gameObject.layer = LayerMask.NameToLayer("Tutorial");
             EventManager.FireCloseTutorialListener();
             EventManager.FireOpenTutorialListener();
         }

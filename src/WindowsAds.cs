@@ -24,9 +24,11 @@ public class WindowsAds : MonoBehaviour
     private int Type;
     private int soul;
     bool isReady;
+    bool isClaimed;
 
 	void OnEnable(){
-        if (HZInterstitialAd.IsAvailable())
+        isClaimed = false;
+        if (HZIncentivizedAd.IsAvailable())
         {
             isReady = true;
             txtMess.text = "Watch a short video to receive the bonus?";
@@ -119,6 +121,9 @@ public class WindowsAds : MonoBehaviour
 	}
 
 	public void OnClickOK(){
+        // One bonus a window: clicks during the zoom-out do nothing.
+        if (isClaimed) return;
+        isClaimed = true;
         if (isReady)
         {
             // The reward is paid only when the display state is incentivized_result_complete.

@@ -54,7 +54,9 @@ public class WindowsAutotap : MonoBehaviour
 				this.SpriteUp[i].SetSprite("ui_tavern_btn_free_1");
 				this.SpriteDown[i].SetSprite("ui_tavern_btn_free_2");
 				this.TextTime[i].gameObject.SetActive(false);
-				this.Light.SetActive(false);
+				// The light marks the one helper with time, so an empty slot hides it only when no
+				// helper has time.
+				this.Light.SetActive(Array.Exists(GameVariables.AutoTime, time => time != 0));
 			}
 		}
 		// From() makes the tween run from zero up to the current scale, giving the pop-in effect
@@ -221,6 +223,8 @@ public class WindowsAutotap : MonoBehaviour
 					PlayerProperties.isAuto = true;
 					this.Light.SetActive(true);
 					this.SetLight(this.TextTime[i].transform.parent.transform.localPosition);
+					// The bonus of the helper that stopped goes with it, as a pause resets it.
+					GameVariables.AutoRewardGold = 1f;
 					switch (GameVariables.indexStatic)
 					{
 					case 0:

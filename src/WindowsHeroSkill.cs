@@ -34,8 +34,8 @@ public class WindowsHeroSkill : MonoBehaviour {
 
 	readonly string[] IconFrame = { "ui_icon_frame_white", "ui_icon_frame_green", "ui_icon_frame_blue","ui_icon_frame_purple", "ui_icon_frame_orange"};
 
-	/* 10--25--50--100--200--400--800--1000 */
-	readonly int[] LevelUnlock = { 10, 25, 50, 100, 200, 400, 800, 1000 };
+	/* 10--25--50--100--200--400--800--999 */
+	readonly int[] LevelUnlock = { 10, 25, 50, 100, 200, 400, 800, 999 };
 	/// <summary>
 	/// One row per hero and one column per skill slot; the column index matches LevelUnlock and the
 	/// UI_Skill arrays.
@@ -54,7 +54,7 @@ public class WindowsHeroSkill : MonoBehaviour {
 		{"Mirror Image",     "Ensnare",          "Rip Tide",        "Song of the Siren",      "Mirror Image 2",     "Ensnare 2",           "Rip Tide 2",         "Song of the Siren 2" },
 		{"Crystal Nova",     "Frostbite",        "Arcane Aura",      "Freezing Field",         "Crystal Nova 2",     "Frostbite 2",         "Arcane Aura 2",      "Freezing Field 2" },
 		{"Hoof Stomp",       "Double Edge",      "Return",           "Stampede",               "Hoof Stomp 2",       "Double Edge 2",       "Return 2",           "Stampede 2" },
-		{"Berserker's Call", "Battle Hunger",    "Counter Helix",    "Culling Blade",          "Berserker's Call 2", "Battle Hunger 2",     "Counter Helix 2",    "Berserker's Call 2" },
+		{"Berserker's Call", "Battle Hunger",    "Counter Helix",    "Culling Blade",          "Berserker's Call 2", "Battle Hunger 2",     "Counter Helix 2",    "Culling Blade 2" },
 		{"Rocket Barrage",   "Homing Missile",   "Flak Cannon",      "Call Down",              "Rocket Barrage 2",   "Homing Missile 2",    "Flak Cannon 2",      "Call Down 2" },
 		{"Dual Breath",      "Ice Path",         "Liquid Fire",      "Macropyre",              "Dual Breath 2",      "Ice Path 2",          "Liquid Fire 2",      "Macropyre 2" },
 		{"Arcane Orb",       "Astral Imprisonment","Essence Aura",   "Sanity's Eclipse",       "Arcane Orb 2",       "Astral Imprisonment 2","Essence Aura 2",    "Sanity's Eclipse 2" },

@@ -8,6 +8,7 @@ public class WindowsNotEnough : MonoBehaviour {
 	public int IndexSkill;
 	public string strMess;
 	private UIController _uiController;
+	private bool isPaid;
 	// Use this for initialization
 	void Start () {
 		_uiController = GameObject.FindGameObjectWithTag("_UIController").GetComponent<UIController>();
@@ -16,6 +17,7 @@ public class WindowsNotEnough : MonoBehaviour {
 	void OnEnable ()
 	{
 		UI_Txt_Mess.text = strMess;
+		isPaid = false;
 		Content.transform.DOScale (Vector3.zero, 0.25f).From().SetEase (Ease.OutBack, 3f);
 	}
 
@@ -33,7 +35,9 @@ public class WindowsNotEnough : MonoBehaviour {
 	{
 		// Each case pays gems to reset that skin's timer: slot 0 costs 10 gems, slot 1 costs 30,
 		// and the others cost 20. If gems are short, it opens the slider and selects button 4. The
-		// window closes afterwards either way.
+		// window closes afterwards either way, and clicks during the zoom-out pay nothing more.
+		if (isPaid) return;
+		isPaid = true;
 		switch (IndexSkill) {
 		case 0:
 			if (GameVariables.Jewel >= 10) {

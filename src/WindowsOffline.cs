@@ -20,10 +20,12 @@ public class WindowsOffline : MonoBehaviour {
 
 
 	public double gold;
+	private bool isClaimed;
 
 //=========================================
 	private void OnEnable () {
 		AudioController.Instance.PlayAudio (AudioController.Instance.effect_open_windows);
+		isClaimed = false;
 
 		if (GameVariables.Vip > 0) {
 			// Scales gold in place, so each enable compounds the bonus. With VipProperty[0] = 20,
@@ -115,22 +117,26 @@ public class WindowsOffline : MonoBehaviour {
 
 	public void OnClickRevice (tk2dUIItem uiitem) {
 		// The button's Index component picks the option: 1 is free, 2 costs 50 jewels and 3 costs
-		// 150.
+		// 150. A window pays one option: clicks during its closing tween do nothing.
+		if (isClaimed) return;
 		int iType = uiitem.gameObject.GetComponent<Index> ().index;
 		switch (iType) {
 		case 1:
+			isClaimed = true;
 			Content.transform.DOScale(Vector3.zero, 0.25f).SetEase(Ease.InBack).OnComplete(() => { this.OnCompleteZoomOut (1); } );
 		break;
 		case 2:
 			if (GameVariables.Jewel >= 50) {
 				// Jewels are taken before the tween starts, so the cost is already paid if the
 				// window is disabled mid-animation.
+				isClaimed = true;
 				GameVariables.Jewel -= 50;
 				Content.transform.DOScale(Vector3.zero, 0.25f).SetEase(Ease.InBack).OnComplete(() => { this.OnCompleteZoomOut (2); } );
 			}
 		break;
 		case 3:
 			if (GameVariables.Jewel >= 150) {
+				isClaimed = true;
 				GameVariables.Jewel -= 150;
 				Content.transform.DOScale(Vector3.zero, 0.25f).SetEase(Ease.InBack).OnComplete(() => { this.OnCompleteZoomOut (3); } );
 			}

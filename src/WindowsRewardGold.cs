@@ -16,6 +16,7 @@ public class WindowsRewardGold : MonoBehaviour {
 	public TextMeshPro Txt_Gold;
 
 	private GameController _gamecontroller;
+	private bool isClaimed;
 
 //=========================================
 	private void Start () {
@@ -28,6 +29,9 @@ public class WindowsRewardGold : MonoBehaviour {
 	}
 
 	public void OnClickOK() {
+		// Each click's tween would pay on completion, so only the first click closes the popup.
+		if (isClaimed) return;
+		isClaimed = true;
 		Content.transform.DOScale(Vector3.zero, 0.25f).SetEase(Ease.InBack).OnComplete(OnCompleteZoomOut);
 	}
 

@@ -22,6 +22,7 @@ public class WindowsUI30 : MonoBehaviour {
 	public GameObject Diamond;
 
 	private GameController _gamecontroller;
+	private bool isClaimed;
 
 //=========================================
 	private void Start () {
@@ -36,9 +37,10 @@ public class WindowsUI30 : MonoBehaviour {
 	}
 
 	public void OnClickOK() {
+		// The reward spawns at once, not after the tween, so it is paid on the first click only.
+		if (isClaimed) return;
+		isClaimed = true;
 		AudioController.Instance.PlayAudio (AudioController.Instance.effect_get_item);
-		// The reward spawns at once, not after the tween. Clicking OK twice during the animation
-		// pays twice.
 		Content.transform.DOScale(Vector3.zero, 0.25f).SetEase(Ease.InBack).OnComplete(OnCompleteZoomOut);
 
 		switch (Type) {

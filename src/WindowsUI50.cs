@@ -57,6 +57,8 @@ public class WindowsUI50 : MonoBehaviour {
 	}
 
 	public void OnClickOK() {
+		// OK hides at once, so the pack is paid on the first click only.
+		OK.SetActive (false);
 		AudioController.Instance.PlayAudio (AudioController.Instance.effect_get_item);
 		Content.transform.DOScale(Vector3.zero, 0.25f).SetEase(Ease.InBack).OnComplete(OnCompleteZoomOut);
 		// ListTemp holds only the slots revealed so far. OK is shown after all ten, so normally

@@ -43,6 +43,11 @@ namespace Tests
             Assert.Equal(Math.Round(StageHealth(5)) + " HP", GameRun.Text(output, "TxtHealth"));
             Assert.Equal("1", run.Save["MonsterKilled"]);
             Assert.Equal(StageGold(5), Number(run.Save["Gold"]), 6);
+
+            // A VIP's gold bonus counts from the launch on, not only from the next stage.
+            using var vip = GameRun.Played(("Stage", "5"), ("PlayerLevel", "100"), ("Vip", "1"), ("VipProperty", "1,0,2,1,1"));
+            vip.Play("tap", "wait 5");
+            Assert.Equal(2 * StageGold(5), Number(vip.Save["Gold"]), 6);
         }
 
         [Fact]
@@ -65,7 +70,7 @@ namespace Tests
         public void EveryTenthStagePaysTheRewardWindowAndOtherStagesDoNot()
         {
             using var tenth = GameRun.Played(("Stage", "9"), ("Wave", "10"), ("PlayerLevel", "100"));
-            var output = tenth.Play("tap", "wait 0.5", "show", "click WindowsRewardGold(Clone)/Content/BtnOK", "wait 4");
+            var output = tenth.Play("tap", "wait 0.5", "show", "click WindowsRewardGold(Clone)/Content/BtnOK", "click WindowsRewardGold(Clone)/Content/BtnOK", "wait 4");
             Assert.Equal("Gold x" + Math.Round(StageGold(10) * 5), GameRun.Text(output, "TxtGold"));
             // The window's 10 x 5 jewels and 5 crystals, on top of the boss's 5 jewels and 5 to 7 crystals.
             Assert.Equal("55", tenth.Save["Jewel"]);
@@ -118,7 +123,7 @@ namespace Tests
 
         static string[] CatchTheAngel() =>
             new[] { "wait 59" }.Concat(Enumerable.Repeat(new[] { "wait 1", "click Angel(Clone)" }, 32).SelectMany(c => c))
-                .Concat(new[] { "wait 3", "show", "click WindowsAds/Content/BtnOK", "wait 4", "show" }).ToArray();
+                .Concat(new[] { "wait 3", "show", "click WindowsAds/Content/BtnOK", "click WindowsAds/Content/BtnOK", "wait 4", "show" }).ToArray();
 
         [Fact]
         public void TheAngelDropsAGiftBoxWhoseVideoBonusIsPaid()

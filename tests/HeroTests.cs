@@ -86,6 +86,13 @@ namespace Tests
             // Level 10 opens the first skill, this hero's damage +50%, and shows the next slot's level.
             Assert.Contains("Hero0/TxtDamage: Dmg: 16", shows[2]);
             Assert.Contains("Hero0/Skills/SkillSlot(Clone)/Lock/TxtLevel: LV 25", shows[2]);
+
+            // The last slot opens at the top level, 999: hero 3's eighth skill is its damage +50%.
+            using var top = GameRun.Played(("HeroUnlock", One(3, "1")), ("HeroLevel", One(3, "998")), ("Diamond", "1"), ("Gold", "1e300"));
+            shows = GameRun.Shows(top.Play("click BtnSlider", "wait 0.5", "click Tab1", "wait 0.5", "click Hero3/BtnUpgrade", "wait 0.5", "show"));
+            Assert.Contains("Hero3/TxtName: OmniKnight Lv. 999", shows[1]);
+            Assert.Contains("Hero3/TxtDamage: Dmg: 19.97CC", shows[1]);
+            Assert.DoesNotContain("LV 999", shows[1]);
         }
 
         [Fact]

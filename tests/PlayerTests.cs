@@ -67,15 +67,15 @@ namespace Tests
         [Fact]
         public void ASkillRunsThenCoolsDownAndItsResetIsPaid()
         {
-            using var run = GameRun.Played(("PlayerSkinUnlock", "1,0,0,0,0,0"), ("Jewel", "10"));
+            using var run = GameRun.Played(("PlayerSkinUnlock", "1,0,0,0,0,0"), ("Jewel", "20"));
             var output = run.Play("click Skill1", "show", "wait 3", "show", "click Skill1", "wait 0.5", "show",
-                "click WindowsNotEnough/Content/BtnOK", "wait 1.5", "show");
+                "click WindowsNotEnough/Content/BtnOK", "click WindowsNotEnough/Content/BtnOK", "wait 1.5", "show");
             var shows = GameRun.Shows(output);
             Assert.Contains("Skill1/Load/TxtTime: 00:10", shows[1]);
             Assert.Contains("Skill1/Load/TxtTime: 09:5", shows[2]);
             Assert.Contains("WindowsNotEnough/Content/TxtMessage: Reset all skills with 10", shows[3]);
             Assert.DoesNotContain("Skill1/Load", shows[4]);
-            Assert.Contains("TxtJewel: 0", shows[4]);
+            Assert.Contains("TxtJewel: 10", shows[4]);
             Assert.StartsWith("0,", run.Save["PlayerSkinTime"]);
         }
 
@@ -112,7 +112,7 @@ namespace Tests
             using var run = GameRun.Played(("Jewel", "700"));
             var output = run.Play("click BtnRobot", "wait 0.5", "click Robot1/BtnOpen", "wait 2", "show",
                 "click Robot1/BtnOpen", "wait 2", "show", "click Robot1/BtnOpen", "wait 0.5", "click Robot2/BtnOpen", "wait 0.5", "show",
-                "click Dialog_Message/Content/BtnOK", "wait 0.5", "show", "wait 10", "show");
+                "click Dialog_Message/Content/BtnOK", "click Dialog_Message/Content/BtnOK", "wait 0.5", "show", "wait 10", "show");
             var shows = GameRun.Shows(output);
             Assert.Contains("Robot1/BtnOpen/TxtButton: PAUSE", shows[1]);
             Assert.Contains("HUD/UI_AutoTime: 00:09:5", shows[1]);
@@ -135,6 +135,12 @@ namespace Tests
             var output = bonus.Play("click BtnRobot", "wait 0.5", "click Robot1/BtnOpen", "wait 0.3", "show");
             double stageGold = 18.5 * Math.Pow(1.57, 10) * (0.02 + 0.00045 * 10);
             Assert.Equal("Gold x" + Math.Round(stageGold * 1.05f * 5), GameRun.Text(output, "WindowsRewardGold(Clone)/Content/TxtGold"));
+
+            // A robot bought over another brings its own bonus, not both.
+            using var swap = GameRun.Played(("Stage", "9"), ("Wave", "10"), ("PlayerLevel", "10"), ("Jewel", "600"));
+            output = swap.Play("click BtnRobot", "wait 0.5", "click Robot1/BtnOpen", "wait 0.5", "click Robot2/BtnOpen", "wait 0.5",
+                "click Dialog_Message/Content/BtnOK", "wait 10", "show");
+            Assert.Equal("Gold x" + Math.Round(stageGold * 1.1f * 5), GameRun.Text(output, "WindowsRewardGold(Clone)/Content/TxtGold"));
 
             using var ending = GameRun.Played(("AutoTime", "2,0,0"), ("isAuto", "1"));
             output = ending.Play("show", "wait 3", "show", "wait 1");

@@ -16,8 +16,10 @@ namespace Tests
         public void TheEggBeaterSellsAGiftForThirtyAndATenSlotPackForFiveHundred()
         {
             using var run = GameRun.Played(("Jewel", "530"));
-            var output = run.Play("click BtnEggBeater", "wait 0.5", "click Btn30", "wait 0.5", "show", "click WindowsUI30(Clone)/Content/BtnOK", "wait 4", "show",
-                "click Btn500", "wait 2", "show", "click WindowsUI50(Clone)/Content/BtnOK", "wait 4", "show");
+            // OK is pressed twice in each window, as an impatient player does.
+            var output = run.Play("click BtnEggBeater", "wait 0.5", "click Btn30", "wait 0.5", "show", "click WindowsUI30(Clone)/Content/BtnOK",
+                "click WindowsUI30(Clone)/Content/BtnOK", "wait 4", "show", "click Btn500", "wait 2", "show", "click WindowsUI50(Clone)/Content/BtnOK",
+                "click WindowsUI50(Clone)/Content/BtnOK", "wait 4", "show");
             var shows = GameRun.Shows(output);
             int gift = int.Parse(GameRun.Text(shows[1], "WindowsUI30(Clone)/Content/TxtNumber"));
             Assert.Contains("TxtJewel: 500", shows[1]);
@@ -189,7 +191,7 @@ namespace Tests
         {
             using var run = GameRun.Played(("Jewel", "0"));
             run.Set(AwayFor(65.5));
-            var output = run.Play("wait 1.5", "show", "click BtnRevice", "wait 0.5", "show", "click BtnX1", "wait 4", "show");
+            var output = run.Play("wait 1.5", "show", "click BtnRevice", "wait 0.5", "show", "click BtnX1", "click BtnX1", "wait 4", "show");
             var shows = GameRun.Shows(output);
             Assert.Contains("button HUD/OfflineGold/BtnRevice", shows[1]);
             Assert.Contains("WindowsOffline/Content/TxtGold: 650", shows[2]);
