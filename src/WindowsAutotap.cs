@@ -13,16 +13,16 @@ public class WindowsAutotap : MonoBehaviour
 {
 	private void Start()
 	{
-		this._uicontroller = GameObject.FindGameObjectWithTag("_UIController").GetComponent<UIController>();
+		_uicontroller = GameObject.FindGameObjectWithTag("_UIController").GetComponent<UIController>();
 	}
 
 	private void Update()
 	{
 		// Refreshed every frame so the countdown follows AutoTime as it is decremented elsewhere;
 		// indexes 0 to 2 are fixed, so AutoTime must hold at least three entries.
-		this.TextTime[0].text = Util.FormatTime(TimeSpan.FromSeconds((double)GameVariables.AutoTime[0]));
-		this.TextTime[1].text = Util.FormatTime(TimeSpan.FromSeconds((double)GameVariables.AutoTime[1]));
-		this.TextTime[2].text = Util.FormatTime(TimeSpan.FromSeconds((double)GameVariables.AutoTime[2]));
+		TextTime[0].text = Util.FormatTime(TimeSpan.FromSeconds(GameVariables.AutoTime[0]));
+		TextTime[1].text = Util.FormatTime(TimeSpan.FromSeconds(GameVariables.AutoTime[1]));
+		TextTime[2].text = Util.FormatTime(TimeSpan.FromSeconds(GameVariables.AutoTime[2]));
 	}
 
 	private void OnEnable()
@@ -36,32 +36,32 @@ public class WindowsAutotap : MonoBehaviour
 			{
 				if (PlayerProperties.isAuto)
 				{
-					this.TextMesh[i].text = "PAUSE";
+					TextMesh[i].text = "PAUSE";
 				}
 				else
 				{
-					this.TextMesh[i].text = "CONTINUE";
+					TextMesh[i].text = "CONTINUE";
 				}
-				this.SpriteUp[i].SetSprite("ui_tavern_btn_free_3");
-				this.SpriteDown[i].SetSprite("ui_tavern_btn_free_3");
-				this.TextTime[i].gameObject.SetActive(true);
-				this.Light.SetActive(true);
-				this.Light.transform.localPosition = this.TextTime[i].transform.parent.transform.localPosition;
+				SpriteUp[i].SetSprite("ui_tavern_btn_free_3");
+				SpriteDown[i].SetSprite("ui_tavern_btn_free_3");
+				TextTime[i].gameObject.SetActive(true);
+				Light.SetActive(true);
+				Light.transform.localPosition = TextTime[i].transform.parent.transform.localPosition;
 			}
 			else
 			{
-				this.TextMesh[i].text = "OPEN";
-				this.SpriteUp[i].SetSprite("ui_tavern_btn_free_1");
-				this.SpriteDown[i].SetSprite("ui_tavern_btn_free_2");
-				this.TextTime[i].gameObject.SetActive(false);
+				TextMesh[i].text = "OPEN";
+				SpriteUp[i].SetSprite("ui_tavern_btn_free_1");
+				SpriteDown[i].SetSprite("ui_tavern_btn_free_2");
+				TextTime[i].gameObject.SetActive(false);
 				// The light marks the one helper with time, so an empty slot hides it only when no
 				// helper has time.
-				this.Light.SetActive(Array.Exists(GameVariables.AutoTime, time => time != 0));
+				Light.SetActive(Array.Exists(GameVariables.AutoTime, time => time != 0));
 			}
 		}
 		// From() makes the tween run from zero up to the current scale, giving the pop-in effect
 		// each time the window is enabled.
-		this.Content.transform.DOScale(Vector3.zero, 0.25f).From<Tweener>().SetEase(Ease.OutBack, 3f);
+		Content.transform.DOScale(Vector3.zero, 0.25f).From().SetEase(Ease.OutBack, 3f);
 	}
 
 	/// <summary>
@@ -73,11 +73,11 @@ public class WindowsAutotap : MonoBehaviour
 		{
 			if (GameVariables.AutoTime[i] == 0)
 			{
-				this.TextMesh[i].text = "OPEN";
-				this.SpriteUp[i].SetSprite("ui_tavern_btn_free_1");
-				this.SpriteDown[i].SetSprite("ui_tavern_btn_free_2");
-				this.TextTime[i].gameObject.SetActive(false);
-				this.Light.SetActive(false);
+				TextMesh[i].text = "OPEN";
+				SpriteUp[i].SetSprite("ui_tavern_btn_free_1");
+				SpriteDown[i].SetSprite("ui_tavern_btn_free_2");
+				TextTime[i].gameObject.SetActive(false);
+				Light.SetActive(false);
 			}
 		}
 	}
@@ -85,15 +85,15 @@ public class WindowsAutotap : MonoBehaviour
 	public void OnClickClose()
 	{
 		AudioController.Instance.PlayAudio(AudioController.Instance.effect_close_windows);
-		this.Content.transform.DOScale(Vector3.zero, 0.25f).SetEase(Ease.InBack).OnComplete(new TweenCallback(this.OnCompleteZoomOut));
+		Content.transform.DOScale(Vector3.zero, 0.25f).SetEase(Ease.InBack).OnComplete(OnCompleteZoomOut);
 	}
 
 	private void OnCompleteZoomOut()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		// Scale is restored after hiding so the next OnEnable tween starts from full size and
 		// scales in from zero again.
-		this.Content.transform.localScale = Vector3.one;
+		Content.transform.localScale = Vector3.one;
 	}
 
 	/// <summary>
@@ -104,7 +104,7 @@ public class WindowsAutotap : MonoBehaviour
 	{
 		bool anyRunning = false;
 		int runningIndex = 0;
-		this.itemIndex = uiitem.gameObject.GetComponent<Index>().index;
+		itemIndex = uiitem.gameObject.GetComponent<Index>().index;
 		// After the loop runningIndex holds the 1-based index of the last running slot, or 0 when
 		// nothing runs.
 		for (int i = 0; i < GameVariables.AutoTime.Length; i++)
@@ -117,23 +117,23 @@ public class WindowsAutotap : MonoBehaviour
 		}
 		if (!anyRunning)
 		{
-			if (GameVariables.Jewel >= (double)this.Price[this.itemIndex - 1])
+			if (GameVariables.Jewel >= Price[itemIndex - 1])
 			{
-				GameVariables.indexStatic = this.itemIndex - 1;
-				GameVariables.Jewel -= (double)this.Price[this.itemIndex - 1];
-				GameVariables.AutoTime[this.itemIndex - 1] = this.BeginTime[this.itemIndex - 1];
-				this.TextMesh[this.itemIndex - 1].text = "PAUSE";
-				this.SpriteUp[this.itemIndex - 1].SetSprite("ui_tavern_btn_free_3");
-				this.SpriteDown[this.itemIndex - 1].SetSprite("ui_tavern_btn_free_3");
-				this.TextTime[this.itemIndex - 1].gameObject.SetActive(true);
-				this._uicontroller.UI_AutoTime.gameObject.SetActive(true);
-				this._uicontroller.Auto_Invoke();
+				GameVariables.indexStatic = itemIndex - 1;
+				GameVariables.Jewel -= Price[itemIndex - 1];
+				GameVariables.AutoTime[itemIndex - 1] = BeginTime[itemIndex - 1];
+				TextMesh[itemIndex - 1].text = "PAUSE";
+				SpriteUp[itemIndex - 1].SetSprite("ui_tavern_btn_free_3");
+				SpriteDown[itemIndex - 1].SetSprite("ui_tavern_btn_free_3");
+				TextTime[itemIndex - 1].gameObject.SetActive(true);
+				_uicontroller.UI_AutoTime.gameObject.SetActive(true);
+				_uicontroller.Auto_Invoke();
 				PlayerProperties.isAuto = true;
-				this.Light.SetActive(true);
-				this.SetLight(this.TextTime[this.itemIndex - 1].transform.parent.transform.localPosition);
+				Light.SetActive(true);
+				SetLight(TextTime[itemIndex - 1].transform.parent.transform.localPosition);
 				// Each activation raises the gold multiplier by 0.05, 0.1 or 0.2 on top of its
 				// current value; pausing resets it to 1.
-				switch (this.itemIndex)
+				switch (itemIndex)
 				{
 				case 1:
 					GameVariables.AutoRewardGold += 0.05f;
@@ -148,22 +148,22 @@ public class WindowsAutotap : MonoBehaviour
 			}
 			else
 			{
-				base.StartCoroutine("NotEnough");
+				StartCoroutine("NotEnough");
 			}
 		}
-		else if (runningIndex == this.itemIndex)
+		else if (runningIndex == itemIndex)
 		{
 			if (PlayerProperties.isAuto)
 			{
 				GameVariables.AutoRewardGold = 1f;
-				this.TextMesh[this.itemIndex - 1].text = "CONTINUE";
-				this._uicontroller.Auto_Cancel();
+				TextMesh[itemIndex - 1].text = "CONTINUE";
+				_uicontroller.Auto_Cancel();
 				PlayerProperties.isAuto = false;
-				this.Light.SetActive(false);
+				Light.SetActive(false);
 			}
 			else
 			{
-				switch (this.itemIndex)
+				switch (itemIndex)
 				{
 				case 1:
 					GameVariables.AutoRewardGold += 0.05f;
@@ -175,19 +175,19 @@ public class WindowsAutotap : MonoBehaviour
 					GameVariables.AutoRewardGold += 0.2f;
 					break;
 				}
-				this.TextMesh[this.itemIndex - 1].text = "PAUSE";
-				this._uicontroller.Auto_Invoke();
+				TextMesh[itemIndex - 1].text = "PAUSE";
+				_uicontroller.Auto_Invoke();
 				PlayerProperties.isAuto = true;
-				this.Light.SetActive(true);
+				Light.SetActive(true);
 			}
 		}
 		else
 		{
 			// Another helper is running, so the player is asked to confirm; the dialog path is
 			// expected to call NewAuto with the itemIndex stored above.
-			this.UI_Dialog.GetComponent<DialogController>().IndexDialog = 4;
-			this.UI_Dialog.GetComponent<DialogController>().strMessage = "Other Robot is working. Do you want open this?";
-			this.UI_Dialog.SetActive(true);
+			UI_Dialog.GetComponent<DialogController>().IndexDialog = 4;
+			UI_Dialog.GetComponent<DialogController>().strMessage = "Other Robot is working. Do you want open this?";
+			UI_Dialog.SetActive(true);
 		}
 	}
 
@@ -197,32 +197,32 @@ public class WindowsAutotap : MonoBehaviour
 	/// </summary>
 	public void NewAuto()
 	{
-		if (GameVariables.Jewel >= (double)this.Price[this.itemIndex - 1])
+		if (GameVariables.Jewel >= Price[itemIndex - 1])
 		{
-			GameVariables.indexStatic = this.itemIndex - 1;
-			GameVariables.Jewel -= (double)this.Price[GameVariables.indexStatic];
+			GameVariables.indexStatic = itemIndex - 1;
+			GameVariables.Jewel -= Price[GameVariables.indexStatic];
 			for (int i = 0; i < GameVariables.AutoTime.Length; i++)
 			{
 				if (i != GameVariables.indexStatic)
 				{
 					GameVariables.AutoTime[i] = 0;
-					this.TextMesh[i].text = "OPEN";
-					this.SpriteUp[i].SetSprite("ui_tavern_btn_free_1");
-					this.SpriteDown[i].SetSprite("ui_tavern_btn_free_2");
-					this.TextTime[i].gameObject.SetActive(false);
+					TextMesh[i].text = "OPEN";
+					SpriteUp[i].SetSprite("ui_tavern_btn_free_1");
+					SpriteDown[i].SetSprite("ui_tavern_btn_free_2");
+					TextTime[i].gameObject.SetActive(false);
 				}
 				else
 				{
-					GameVariables.AutoTime[i] = this.BeginTime[i];
-					this.TextMesh[i].text = "PAUSE";
-					this.SpriteUp[i].SetSprite("ui_tavern_btn_free_3");
-					this.SpriteDown[i].SetSprite("ui_tavern_btn_free_3");
-					this.TextTime[i].gameObject.SetActive(true);
-					this._uicontroller.Auto_Cancel();
-					this._uicontroller.Auto_Invoke();
+					GameVariables.AutoTime[i] = BeginTime[i];
+					TextMesh[i].text = "PAUSE";
+					SpriteUp[i].SetSprite("ui_tavern_btn_free_3");
+					SpriteDown[i].SetSprite("ui_tavern_btn_free_3");
+					TextTime[i].gameObject.SetActive(true);
+					_uicontroller.Auto_Cancel();
+					_uicontroller.Auto_Invoke();
 					PlayerProperties.isAuto = true;
-					this.Light.SetActive(true);
-					this.SetLight(this.TextTime[i].transform.parent.transform.localPosition);
+					Light.SetActive(true);
+					SetLight(TextTime[i].transform.parent.transform.localPosition);
 					// The bonus of the helper that stopped goes with it, as a pause resets it.
 					GameVariables.AutoRewardGold = 1f;
 					switch (GameVariables.indexStatic)
@@ -242,7 +242,7 @@ public class WindowsAutotap : MonoBehaviour
 		}
 		else
 		{
-			base.StartCoroutine("NotEnough");
+			StartCoroutine("NotEnough");
 		}
 	}
 
@@ -253,16 +253,15 @@ public class WindowsAutotap : MonoBehaviour
 	private IEnumerator NotEnough()
 	{
 		yield return new WaitForSeconds(0.25f);
-		base.gameObject.SetActive(false);
-		this.UI_Dialog.GetComponent<DialogController>().IndexDialog = 5;
-		this.UI_Dialog.GetComponent<DialogController>().strMessage = "Not enough diamond. Are you buy more diamond?";
-		this.UI_Dialog.SetActive(true);
-		yield break;
+		gameObject.SetActive(false);
+		UI_Dialog.GetComponent<DialogController>().IndexDialog = 5;
+		UI_Dialog.GetComponent<DialogController>().strMessage = "Not enough diamond. Are you buy more diamond?";
+		UI_Dialog.SetActive(true);
 	}
 
 	private void SetLight(Vector3 position)
 	{
-		this.Light.transform.localPosition = position;
+		Light.transform.localPosition = position;
 	}
 
 	public GameObject Content;

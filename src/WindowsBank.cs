@@ -12,23 +12,23 @@ public class WindowsBank : MonoBehaviour
 			GameVariables.Jewel -= 100.0;
 			// Gold grows 1.6 times per stage; at stage 1 the total is 2.96 * K, at stage 3 it is
 			// 2.96 * K * 2.56.
-			double goldTotal = 2.96 * Util.K * Math.Pow(1.6, (double)(GameVariables.Stage - 1));
+			double goldTotal = 2.96 * Util.K * Math.Pow(1.6, GameVariables.Stage - 1);
 			// The total is split evenly over 20 flying coins, each carrying one twentieth.
 			for (int i = 0; i < 20; i++)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Coin);
-				gameObject.transform.position = Vector3.zero;
-				gameObject.transform.rotation = Quaternion.identity;
-				gameObject.GetComponent<Coin>().id = 1;
-				gameObject.GetComponent<Coin>().TransTarget = this._gamecontroller._TransTarget;
-				gameObject.GetComponent<Coin>().GoldNumber = goldTotal / 20.0;
+				GameObject _coin = Instantiate(Coin);
+				_coin.transform.position = Vector3.zero;
+				_coin.transform.rotation = Quaternion.identity;
+				_coin.GetComponent<Coin>().id = 1;
+				_coin.GetComponent<Coin>().TransTarget = _gamecontroller._TransTarget;
+				_coin.GetComponent<Coin>().GoldNumber = goldTotal / 20.0;
 			}
 		}
 		else
 		{
 			// Fading to zero and yoyoing back once flashes the price text to show the player
 			// cannot afford it.
-			this.PriceChange1.DOFaceFade(0f, 0.05f).SetEase(Ease.Linear).SetLoops(2, LoopType.Yoyo);
+			PriceChange1.DOFaceFade(0f, 0.05f).SetEase(Ease.Linear).SetLoops(2, LoopType.Yoyo);
 		}
 	}
 
@@ -40,17 +40,17 @@ public class WindowsBank : MonoBehaviour
 			// 30 crystal pickups of 1 each, 30 crystals in all for 100 diamonds.
 			for (int i = 0; i < 30; i++)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Crystal);
-				gameObject.transform.position = Vector3.zero;
-				gameObject.transform.rotation = Quaternion.identity;
-				gameObject.GetComponent<Coin>().id = 2;
-				gameObject.GetComponent<Coin>().TransTarget = this._gamecontroller._TransTarget;
-				gameObject.GetComponent<Coin>().DiamondNumber = 1;
+				GameObject _crystal = Instantiate(Crystal);
+				_crystal.transform.position = Vector3.zero;
+				_crystal.transform.rotation = Quaternion.identity;
+				_crystal.GetComponent<Coin>().id = 2;
+				_crystal.GetComponent<Coin>().TransTarget = _gamecontroller._TransTarget;
+				_crystal.GetComponent<Coin>().DiamondNumber = 1;
 			}
 		}
 		else
 		{
-			this.PriceChange2.DOFaceFade(0f, 0.05f).SetEase(Ease.Linear).SetLoops(2, LoopType.Yoyo);
+			PriceChange2.DOFaceFade(0f, 0.05f).SetEase(Ease.Linear).SetLoops(2, LoopType.Yoyo);
 		}
 	}
 
@@ -61,12 +61,12 @@ public class WindowsBank : MonoBehaviour
 	{
 		for (int i = 0; i < number; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Jewel);
-			gameObject.transform.position = Vector3.zero;
-			gameObject.transform.rotation = Quaternion.identity;
-			gameObject.GetComponent<Coin>().id = 0;
-			gameObject.GetComponent<Coin>().TransTarget = this._gamecontroller._TransTarget;
-			gameObject.GetComponent<Coin>().JewelNumber = total / number;
+			GameObject _jewel = Instantiate(Jewel);
+			_jewel.transform.position = Vector3.zero;
+			_jewel.transform.rotation = Quaternion.identity;
+			_jewel.GetComponent<Coin>().id = 0;
+			_jewel.GetComponent<Coin>().TransTarget = _gamecontroller._TransTarget;
+			_jewel.GetComponent<Coin>().JewelNumber = total / number;
 		}
 	}
 

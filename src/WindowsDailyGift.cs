@@ -19,60 +19,59 @@ public class WindowsDailyGift : MonoBehaviour
 		// changes, including the same date in a later month.
 		if (!PlayerPrefs.HasKey("day") || PlayerPrefsX.GetInt("day") != DateTime.Now.Day)
 		{
-			this.AcceptUp.SetSprite("ui_btn_upgrade_star_normal");
-			this.AcceptDown.SetSprite("ui_btn_upgrade_star_activity");
-			this.BtnAccept.GetComponent<BoxCollider>().enabled = true;
-			this.Notifi_DailyGift.SetActive(true);
+			AcceptUp.SetSprite("ui_btn_upgrade_star_normal");
+			AcceptDown.SetSprite("ui_btn_upgrade_star_activity");
+			BtnAccept.GetComponent<BoxCollider>().enabled = true;
+			Notifi_DailyGift.SetActive(true);
 		}
 		else
 		{
-			this.Notifi_DailyGift.SetActive(false);
-			this.AcceptUp.SetSprite("ui_btn_upgrade_star_disable");
-			this.AcceptDown.SetSprite("ui_btn_upgrade_star_disable");
-			this.BtnAccept.GetComponent<BoxCollider>().enabled = false;
+			Notifi_DailyGift.SetActive(false);
+			AcceptUp.SetSprite("ui_btn_upgrade_star_disable");
+			AcceptDown.SetSprite("ui_btn_upgrade_star_disable");
+			BtnAccept.GetComponent<BoxCollider>().enabled = false;
 		}
 		// The light position and gift text come from the current weekday, so SetPositionGiftLight
 		// must run before the text is built.
-		this.Content.transform.DOScale(Vector3.zero, 0.25f).From<Tweener>().SetEase(Ease.OutBack, 3f);
+		Content.transform.DOScale(Vector3.zero, 0.25f).From().SetEase(Ease.OutBack, 3f);
 		GameVariables.DayOfWeek = DateTime.Now.DayOfWeek.ToString();
-		this.SetPositionGiftLight();
-		this.txt.text = "Today: <#ffff00ff>" + GameVariables.DayOfWeek + "</color>\nReward: " + this.gift;
+		SetPositionGiftLight();
+		txt.text = "Today: <#ffff00ff>" + GameVariables.DayOfWeek + "</color>\nReward: " + gift;
 	}
 
 	private void SetPositionGiftLight()
 	{
-		string dayOfWeek = GameVariables.DayOfWeek;
 		// schedule must hold seven entries ordered Monday to Sunday; the strings are English
 		// DayOfWeek names.
-		switch (dayOfWeek)
+		switch (GameVariables.DayOfWeek)
 		{
 		case "Monday":
-			this.GiftLight.transform.localPosition = this.schedule[0].transform.localPosition;
-			this.gift = "<#ffff00ff>Diamond x50</color>";
+			GiftLight.transform.localPosition = schedule[0].transform.localPosition;
+			gift = "<#ffff00ff>Diamond x50</color>";
 			break;
 		case "Tuesday":
-			this.GiftLight.transform.localPosition = this.schedule[1].transform.localPosition;
-			this.gift = "<#00ffffff>Crystal x10</color>";
+			GiftLight.transform.localPosition = schedule[1].transform.localPosition;
+			gift = "<#00ffffff>Crystal x10</color>";
 			break;
 		case "Wednesday":
-			this.GiftLight.transform.localPosition = this.schedule[2].transform.localPosition;
-			this.gift = "<#00ffffff>Diamond x100</color>";
+			GiftLight.transform.localPosition = schedule[2].transform.localPosition;
+			gift = "<#00ffffff>Diamond x100</color>";
 			break;
 		case "Thursday":
-			this.GiftLight.transform.localPosition = this.schedule[3].transform.localPosition;
-			this.gift = "<#00ffffff>Heroes Soul x5</color>";
+			GiftLight.transform.localPosition = schedule[3].transform.localPosition;
+			gift = "<#00ffffff>Heroes Soul x5</color>";
 			break;
 		case "Friday":
-			this.GiftLight.transform.localPosition = this.schedule[4].transform.localPosition;
-			this.gift = "<#00ffffff>Crystal x20</color>";
+			GiftLight.transform.localPosition = schedule[4].transform.localPosition;
+			gift = "<#00ffffff>Crystal x20</color>";
 			break;
 		case "Saturday":
-			this.GiftLight.transform.localPosition = this.schedule[5].transform.localPosition;
-			this.gift = "<#00ffffff>Diamond x200</color>";
+			GiftLight.transform.localPosition = schedule[5].transform.localPosition;
+			gift = "<#00ffffff>Diamond x200</color>";
 			break;
 		case "Sunday":
-			this.GiftLight.transform.localPosition = this.schedule[6].transform.localPosition;
-			this.gift = "<#00ffffff>Heroes Soul x5</color>";
+			GiftLight.transform.localPosition = schedule[6].transform.localPosition;
+			gift = "<#00ffffff>Heroes Soul x5</color>";
 			break;
 		}
 	}
@@ -80,13 +79,13 @@ public class WindowsDailyGift : MonoBehaviour
 	public void OnClickClose()
 	{
 		AudioController.Instance.PlayAudio(AudioController.Instance.effect_close_windows);
-		this.Content.transform.DOScale(Vector3.zero, 0.25f).SetEase(Ease.InBack).OnComplete(new TweenCallback(this.OnCompleteZoomOut));
+		Content.transform.DOScale(Vector3.zero, 0.25f).SetEase(Ease.InBack).OnComplete(OnCompleteZoomOut);
 	}
 
 	private void OnCompleteZoomOut()
 	{
-		base.gameObject.SetActive(false);
-		this.Content.transform.localScale = Vector3.one;
+		gameObject.SetActive(false);
+		Content.transform.localScale = Vector3.one;
 	}
 
 	/// <summary>
@@ -95,34 +94,33 @@ public class WindowsDailyGift : MonoBehaviour
 	/// </summary>
 	public void OnClickAccept()
 	{
-		string dayOfWeek = GameVariables.DayOfWeek;
-		switch (dayOfWeek)
+		switch (GameVariables.DayOfWeek)
 		{
 		case "Monday":
-			this.SpawnJewel(50);
+			SpawnJewel(50);
 			break;
 		case "Tuesday":
-			this.SpawnCrystal(10);
+			SpawnCrystal(10);
 			break;
 		case "Wednesday":
-			this.SpawnJewel(100);
+			SpawnJewel(100);
 			break;
 		case "Thursday":
-			this.SpawnHeroSoul(5);
+			SpawnHeroSoul(5);
 			break;
 		case "Friday":
-			this.SpawnCrystal(20);
+			SpawnCrystal(20);
 			break;
 		case "Saturday":
-			this.SpawnJewel(200);
+			SpawnJewel(200);
 			break;
 		case "Sunday":
-			this.SpawnHeroSoul(5);
+			SpawnHeroSoul(5);
 			break;
 		}
-		this.AcceptUp.SetSprite("ui_btn_upgrade_star_disable");
-		this.AcceptDown.SetSprite("ui_btn_upgrade_star_disable");
-		this.BtnAccept.GetComponent<BoxCollider>().enabled = false;
+		AcceptUp.SetSprite("ui_btn_upgrade_star_disable");
+		AcceptDown.SetSprite("ui_btn_upgrade_star_disable");
+		BtnAccept.GetComponent<BoxCollider>().enabled = false;
 		// Saving the day after the payout disables further claims until the day number changes.
 		PlayerPrefsX.SetInt("day", DateTime.Now.Day);
 	}
@@ -132,12 +130,12 @@ public class WindowsDailyGift : MonoBehaviour
 		// Always 10 pickups; totals should be multiples of 10 or the remainder is lost.
 		for (int i = 0; i < 10; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Jewel);
-			gameObject.transform.position = Vector3.zero;
-			gameObject.transform.rotation = Quaternion.identity;
-			gameObject.GetComponent<Coin>().id = 0;
-			gameObject.GetComponent<Coin>().TransTarget = this._gamecontroller._TransTarget;
-			gameObject.GetComponent<Coin>().JewelNumber = total / 10;
+			GameObject _jewel = Instantiate(Jewel);
+			_jewel.transform.position = Vector3.zero;
+			_jewel.transform.rotation = Quaternion.identity;
+			_jewel.GetComponent<Coin>().id = 0;
+			_jewel.GetComponent<Coin>().TransTarget = _gamecontroller._TransTarget;
+			_jewel.GetComponent<Coin>().JewelNumber = total / 10;
 		}
 	}
 
@@ -145,12 +143,12 @@ public class WindowsDailyGift : MonoBehaviour
 	{
 		for (int i = 0; i < 10; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Crystal);
-			gameObject.transform.position = Vector3.zero;
-			gameObject.transform.rotation = Quaternion.identity;
-			gameObject.GetComponent<Coin>().id = 2;
-			gameObject.GetComponent<Coin>().TransTarget = this._gamecontroller._TransTarget;
-			gameObject.GetComponent<Coin>().DiamondNumber = total / 10;
+			GameObject _crystal = Instantiate(Crystal);
+			_crystal.transform.position = Vector3.zero;
+			_crystal.transform.rotation = Quaternion.identity;
+			_crystal.GetComponent<Coin>().id = 2;
+			_crystal.GetComponent<Coin>().TransTarget = _gamecontroller._TransTarget;
+			_crystal.GetComponent<Coin>().DiamondNumber = total / 10;
 		}
 	}
 
@@ -161,15 +159,15 @@ public class WindowsDailyGift : MonoBehaviour
 	{
 		// The int overload of Random.Range excludes the upper bound, so any index into Souls is
 		// valid.
-		int soulIndex = UnityEngine.Random.Range(0, this._gamecontroller.Souls.Length);
+		int soulIndex = UnityEngine.Random.Range(0, _gamecontroller.Souls.Length);
 		for (int i = 0; i < 5; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this._gamecontroller.Souls[soulIndex]);
-			gameObject.transform.position = Vector3.zero;
-			gameObject.transform.rotation = Quaternion.identity;
-			gameObject.GetComponent<Soul>().ID = soulIndex;
-			gameObject.GetComponent<Soul>().Number = 1;
-			gameObject.GetComponent<Soul>().Target = this._gamecontroller.TransformEnemy;
+			GameObject _soul = Instantiate(_gamecontroller.Souls[soulIndex]);
+			_soul.transform.position = Vector3.zero;
+			_soul.transform.rotation = Quaternion.identity;
+			_soul.GetComponent<Soul>().ID = soulIndex;
+			_soul.GetComponent<Soul>().Number = 1;
+			_soul.GetComponent<Soul>().Target = _gamecontroller.TransformEnemy;
 		}
 	}
 

@@ -10,19 +10,19 @@ public class WindowsEggBeater : MonoBehaviour
 	private void OnEnable()
 	{
 		AudioController.Instance.PlayAudio(AudioController.Instance.effect_open_windows);
-		this.Content.transform.DOScale(Vector3.zero, 0.25f).From<Tweener>().SetEase(Ease.OutBack, 3f);
+		Content.transform.DOScale(Vector3.zero, 0.25f).From().SetEase(Ease.OutBack, 3f);
 	}
 
 	public void OnClickClose()
 	{
 		AudioController.Instance.PlayAudio(AudioController.Instance.effect_close_windows);
-		this.Content.transform.DOScale(Vector3.zero, 0.25f).SetEase(Ease.InBack).OnComplete(new TweenCallback(this.OnCompleteZoomOut));
+		Content.transform.DOScale(Vector3.zero, 0.25f).SetEase(Ease.InBack).OnComplete(OnCompleteZoomOut);
 	}
 
 	private void OnCompleteZoomOut()
 	{
-		base.gameObject.SetActive(false);
-		this.Content.transform.localScale = Vector3.one;
+		gameObject.SetActive(false);
+		Content.transform.localScale = Vector3.one;
 	}
 
 	public void OnClick30()
@@ -42,38 +42,38 @@ public class WindowsEggBeater : MonoBehaviour
 					{
 						// Hero ids 0 to 9, so HeroName must hold at least ten names.
 						int heroId = UnityEngine.Random.Range(0, 10);
-						popup = UnityEngine.Object.Instantiate<GameObject>(this.UI30);
+						popup = Instantiate(UI30);
 						popup.GetComponent<WindowsUI30>().Type = 2;
 						popup.GetComponent<WindowsUI30>().HeroID = heroId;
 						popup.GetComponent<WindowsUI30>().NameItem = HeroProperties.HeroName[heroId];
-						popup.GetComponent<WindowsUI30>().NumberItem = this.NhanVat[UnityEngine.Random.Range(0, this.NhanVat.Length)];
+						popup.GetComponent<WindowsUI30>().NumberItem = NhanVat[UnityEngine.Random.Range(0, NhanVat.Length)];
 					}
 				}
 				else
 				{
-					popup = UnityEngine.Object.Instantiate<GameObject>(this.UI30);
+					popup = Instantiate(UI30);
 					popup.GetComponent<WindowsUI30>().Type = 1;
 					popup.GetComponent<WindowsUI30>().NameItem = "ui_get_item_diamond";
-					popup.GetComponent<WindowsUI30>().NumberItem = this.NgocTim[UnityEngine.Random.Range(0, this.NgocTim.Length)];
+					popup.GetComponent<WindowsUI30>().NumberItem = NgocTim[UnityEngine.Random.Range(0, NgocTim.Length)];
 				}
 			}
 			else
 			{
-				popup = UnityEngine.Object.Instantiate<GameObject>(this.UI30);
+				popup = Instantiate(UI30);
 				popup.GetComponent<WindowsUI30>().Type = 0;
 				popup.GetComponent<WindowsUI30>().NameItem = "ui_get_item_jinghua";
-				popup.GetComponent<WindowsUI30>().NumberItem = this.NgocXanh[UnityEngine.Random.Range(0, this.NgocXanh.Length)];
+				popup.GetComponent<WindowsUI30>().NumberItem = NgocXanh[UnityEngine.Random.Range(0, NgocXanh.Length)];
 			}
 			// The reward popup is a separate instance, so this window closes with its normal
 			// animation.
-			this.OnClickClose();
+			OnClickClose();
 		}
 		else
 		{
-			base.gameObject.SetActive(false);
-			this.UI_Dialog.GetComponent<DialogController>().IndexDialog = 5;
-			this.UI_Dialog.GetComponent<DialogController>().strMessage = "Not enough diamond. Are you buy more diamond?";
-			this.UI_Dialog.SetActive(true);
+			gameObject.SetActive(false);
+			UI_Dialog.GetComponent<DialogController>().IndexDialog = 5;
+			UI_Dialog.GetComponent<DialogController>().strMessage = "Not enough diamond. Are you buy more diamond?";
+			UI_Dialog.SetActive(true);
 		}
 	}
 
@@ -83,15 +83,15 @@ public class WindowsEggBeater : MonoBehaviour
 		{
 			GameVariables.Jewel -= 500.0;
 			// Hides at once rather than animating, unlike the 30-diamond option.
-			UnityEngine.Object.Instantiate<GameObject>(this.UI50);
-			base.gameObject.SetActive(false);
+			Instantiate(UI50);
+			gameObject.SetActive(false);
 		}
 		else
 		{
-			base.gameObject.SetActive(false);
-			this.UI_Dialog.GetComponent<DialogController>().IndexDialog = 5;
-			this.UI_Dialog.GetComponent<DialogController>().strMessage = "Not enough diamond. Are you buy more diamond?";
-			this.UI_Dialog.SetActive(true);
+			gameObject.SetActive(false);
+			UI_Dialog.GetComponent<DialogController>().IndexDialog = 5;
+			UI_Dialog.GetComponent<DialogController>().strMessage = "Not enough diamond. Are you buy more diamond?";
+			UI_Dialog.SetActive(true);
 		}
 	}
 
