@@ -1,5 +1,5 @@
 using UnityEngine;
-using System ;
+using System;
 
 
 /// <summary>

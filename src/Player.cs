@@ -349,7 +349,7 @@ public class Player : MonoBehaviour
     double GetDamagePlayer()
     {
         // SkinPercentage[4] is the Skin_5 damage multiplier.
-        return (double)(PlayerProperties.PlayerDamage * PlayerProperties.PlayerDamagePercent * PlayerProperties.PlayerSkinPercentage[4]);
+        return PlayerProperties.PlayerDamage * PlayerProperties.PlayerDamagePercent * PlayerProperties.PlayerSkinPercentage[4];
 
     }
 
@@ -368,6 +368,6 @@ public class Player : MonoBehaviour
         }
         // Unlocked heroes' damage summed, divided by 5, scaled by the DPS percent. Example: 100 +
         // 200 at 0.5 gives 30.
-        return (double)((result / 5) * PlayerProperties.PlayerDamagePercentDPS);
+        return (result / 5) * PlayerProperties.PlayerDamagePercentDPS;
     }
 }

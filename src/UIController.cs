@@ -708,7 +708,7 @@ public class UIController : MonoBehaviour
 
 	private double GetPlayerDamage()
 	{
-		return (double)PlayerProperties.PlayerDamage * (double)PlayerProperties.PlayerDamagePercent * (double)PlayerProperties.PlayerSkinPercentage[4];
+		return PlayerProperties.PlayerDamage * PlayerProperties.PlayerDamagePercent * PlayerProperties.PlayerSkinPercentage[4];
 	}
 
 	/// <summary>
@@ -717,18 +717,18 @@ public class UIController : MonoBehaviour
 	/// </summary>
 	private double GetDamagePercentDPS()
 	{
-		double num = 0.0;
+		double result = 0.0;
 		if (PlayerProperties.PlayerDamagePercentDPS > 0f)
 		{
 			for (int i = 0; i < HeroProperties.HeroUnlock.Length; i++)
 			{
 				if (HeroProperties.HeroUnlock[i] != 0)
 				{
-					num += HeroProperties.HeroDamage[i];
+					result += HeroProperties.HeroDamage[i];
 				}
 			}
 		}
-		return num / 5.0 * (double)PlayerProperties.PlayerDamagePercentDPS;
+		return result / 5.0 * PlayerProperties.PlayerDamagePercentDPS;
 	}
 
 	/// <summary>
@@ -736,15 +736,15 @@ public class UIController : MonoBehaviour
 	/// </summary>
 	private double GetDPS()
 	{
-		double num = 0.0;
+		double result = 0.0;
 		for (int i = 0; i < HeroProperties.HeroUnlock.Length; i++)
 		{
 			if (HeroProperties.HeroUnlock[i] != 0)
 			{
-				num += GetDamageOfHero(i);
+				result += GetDamageOfHero(i);
 			}
 		}
-		return num / 5.0;
+		return result / 5.0;
 	}
 
 	/// <summary>

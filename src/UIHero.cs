@@ -174,8 +174,8 @@ public class UIHero : MonoBehaviour
 
 			// The souls needed for the next rank step are 2^(rank-1)*(1+stars). For example, rank
 			// 3 with 2 stars needs 4 + 2*4 = 12.
-			float count = Mathf.Pow ((float)2, (float)(HeroProperties.HeroArmyRank [heroID] - 1)) + HeroProperties.HeroStarArmyRank [heroID] *
-			Mathf.Pow ((float)2, (float)(HeroProperties.HeroArmyRank [heroID] - 1));
+			float count = Mathf.Pow (2, HeroProperties.HeroArmyRank [heroID] - 1) + HeroProperties.HeroStarArmyRank [heroID] *
+			Mathf.Pow (2, HeroProperties.HeroArmyRank [heroID] - 1);
 			if (HeroProperties.HeroSoul [heroID] >= count) {
 				if (HeroProperties.HeroArmyRank [heroID] < 6 && HeroProperties.HeroStarArmyRank [heroID] < 5) {
 					Notifi_0.SetActive (true);

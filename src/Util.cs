@@ -52,7 +52,6 @@ public class Util
     public static string  DoubleConvert(double doublePrams, int heso)
 	{
 		int BieuThucA = 0;
-		int BieuThucB = 0;
         while (doublePrams >= 1000)
 		{
 			doublePrams /= 1000;
@@ -62,13 +61,12 @@ public class Util
         // example "1.5E+90".
         if (BieuThucA < 30)
         {
-            BieuThucB = BieuThucA;
             // Values below 1000 are shown as whole numbers whatever heso was passed.
             if (BieuThucA == 0)
             {
                 heso = 0;
             }
-            return Math.Round(doublePrams, heso) + HeSo[BieuThucB];
+            return Math.Round(doublePrams, heso) + HeSo[BieuThucA];
         }
         else
         {

@@ -246,7 +246,7 @@ public class WindowsHeroSkill : MonoBehaviour {
 		if(HeroProperties.HeroSoul[heroID] >= PriceSoul)
 			UI_Progress.ClipRect = new Rect(0, 0, 1f, 1f);
 		else
-			UI_Progress.ClipRect = new Rect(-1 + (float)HeroProperties.HeroSoul[heroID] / (float)PriceSoul, 0, 1f, 1f);
+			UI_Progress.ClipRect = new Rect(-1 + HeroProperties.HeroSoul[heroID] / PriceSoul, 0, 1f, 1f);
 	}
 
 	/// <summary>
@@ -281,7 +281,7 @@ public class WindowsHeroSkill : MonoBehaviour {
 							UI_DialogConvert.GetComponent<WindowsUIConvert>().target = gameObject;
 							UI_DialogConvert.GetComponent<WindowsUIConvert>().IDItem = heroID;
 							UI_DialogConvert.GetComponent<WindowsUIConvert>().NumberItem = (int)PriceSoul;
-							UI_DialogConvert.GetComponent<WindowsUIConvert>().PriceItem = (float)PriceSoul*10;
+							UI_DialogConvert.GetComponent<WindowsUIConvert>().PriceItem = PriceSoul*10;
 							UI_DialogConvert.GetComponent<WindowsUIConvert>().strMess = "Buy " + PriceSoul + "<sprite=" + GameVariables.Sticker[heroID] +">"
 							+ " with " + PriceSoul*10 + "<sprite=" + GameVariables.Sticker[30] +">"+ " Do you want continue?";
 							UI_DialogConvert.SetActive(true);
@@ -335,7 +335,7 @@ public class WindowsHeroSkill : MonoBehaviour {
 							UI_DialogConvert.GetComponent<WindowsUIConvert>().target = gameObject;
 							UI_DialogConvert.GetComponent<WindowsUIConvert>().IDItem = heroID;
 							UI_DialogConvert.GetComponent<WindowsUIConvert>().NumberItem = (int)PriceSoul;
-							UI_DialogConvert.GetComponent<WindowsUIConvert>().PriceItem = (float)PriceSoul*10;
+							UI_DialogConvert.GetComponent<WindowsUIConvert>().PriceItem = PriceSoul*10;
 							UI_DialogConvert.GetComponent<WindowsUIConvert>().strMess = "Buy " + PriceSoul + "<sprite=" + GameVariables.Sticker[heroID] +">"
 							+ " with " + PriceSoul*10 + "<sprite=" + GameVariables.Sticker[30] +">"+ " Do you want continue?";
 							UI_DialogConvert.SetActive(true);	
@@ -359,7 +359,7 @@ public class WindowsHeroSkill : MonoBehaviour {
 							UI_DialogConvert.GetComponent<WindowsUIConvert>().target = gameObject;
 							UI_DialogConvert.GetComponent<WindowsUIConvert>().IDItem = heroID;
 							UI_DialogConvert.GetComponent<WindowsUIConvert>().NumberItem = (int)PriceSoul;
-							UI_DialogConvert.GetComponent<WindowsUIConvert>().PriceItem = (float)PriceSoul*10;
+							UI_DialogConvert.GetComponent<WindowsUIConvert>().PriceItem = PriceSoul*10;
 							UI_DialogConvert.GetComponent<WindowsUIConvert>().strMess = "Buy " + PriceSoul + "<sprite=" + GameVariables.Sticker[heroID] +">"
 							+ " with " + PriceSoul*10 + "<sprite=" + GameVariables.Sticker[30] +">"+ " Do you want continue?";
 							UI_DialogConvert.SetActive(true);	
