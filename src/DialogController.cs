@@ -43,13 +43,14 @@ public class DialogController : MonoBehaviour {
 	}
 	public void OnClickOK()
 	{
-		// Cases 0 and 5 open the slider if needed, close the skill window and select button 0 or
-		// 4; cases 1 and 2 spawn the new-hero UI; case 3 spends 100 jewels to freeze time; case 4
-		// adds an auto-tapper. Only the first click acts: later ones during the zoom-out do nothing.
+		// Message and NotEnough open the slider if needed, close the skill window and select button
+		// 0 or 4; the OpenHero kinds spawn the new-hero UI; FreezeTime spends 100 jewels to freeze
+		// time; AutoRobot adds an auto-tapper. Only the first click acts: later ones during the
+		// zoom-out do nothing.
 		if (isAnswered) return;
 		isAnswered = true;
 		switch (IndexDialog) {
-		case 0:
+		case GameVariables.DialogMessage:
 			if (!UIController._bSlider)
 			{
 				_uiController.onClickOutSlider();
@@ -57,15 +58,15 @@ public class DialogController : MonoBehaviour {
 			_windowsSkill.onClickClose();
 			_uiController.SetButtonSelected(0);
 			break;
-		case 1:
+		case GameVariables.DialogOpenHero80:
 			_uiController.onClickOutSlider();
 			Instantiate (UI_NewHero);
 			break;
-		case 2:
+		case GameVariables.DialogOpenHero160:
 			_uiController.onClickOutSlider();
 			Instantiate (UI_NewHero);
 			break;
-		case 3:
+		case GameVariables.DialogFreezeTime:
 			// With fewer than 100 jewels nothing is spent and time is not frozen, but the dialog
 			// still closes.
 			if (GameVariables.Jewel >= 100) {
@@ -73,10 +74,10 @@ public class DialogController : MonoBehaviour {
 				_gamecontroller.FreezeTime ();
 			}
 			break;
-		case 4:
+		case GameVariables.DialogAutoRobot:
 			_windowsAutotap.NewAuto ();
 			break;
-		case 5:
+		case GameVariables.DialogNotEnough:
 			if (!UIController._bSlider)
 			{
 				_uiController.onClickOutSlider();

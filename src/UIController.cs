@@ -194,7 +194,7 @@ public class UIController : MonoBehaviour
 
 	public void onClickFreezeTime()
 	{
-		UI_FreezeTime.GetComponent<DialogController>().IndexDialog = 3;
+		UI_FreezeTime.GetComponent<DialogController>().IndexDialog = GameVariables.DialogFreezeTime;
 		UI_FreezeTime.GetComponent<DialogController>().strMessage = "You need 100 Diamond to freeze BOSS";
 		UI_FreezeTime.SetActive(true);
 	}
@@ -318,7 +318,7 @@ public class UIController : MonoBehaviour
 		// A locked skill (unlock value 0) opens the upgrade dialog and does nothing else.
 		if (PlayerProperties.PlayerSkinUnlock[index] == 0)
 		{
-			UI_Message.GetComponent<DialogController>().IndexDialog = 0;
+			UI_Message.GetComponent<DialogController>().IndexDialog = GameVariables.DialogMessage;
 			UI_Message.GetComponent<DialogController>().strMessage = "You want to Upgrade Your Skill?";
 			UI_Message.SetActive(true);
 			return;

@@ -140,7 +140,7 @@ public class UIDailyGift : MonoBehaviour
 			// from 0 to 9.
 			Panel.GetComponent<WindowsNewHero> ().iD = UnityEngine.Random.Range (0, 10);
 		} else {
-			UI_Dialog.GetComponent<DialogController> ().IndexDialog = 1;
+			UI_Dialog.GetComponent<DialogController> ().IndexDialog = GameVariables.DialogOpenHero80;
 			UI_Dialog.GetComponent<DialogController> ().strMessage = "You need 80 Diamond to unlock one heroes";
 			UI_Dialog.SetActive (true);
 		}
@@ -162,7 +162,7 @@ public class UIDailyGift : MonoBehaviour
 			// The special reward picks an id from 10 to 29.
 			Panel.GetComponent<WindowsNewHero> ().iD = UnityEngine.Random.Range (10, 30);
 		} else {
-			UI_Dialog.GetComponent<DialogController> ().IndexDialog = 2;
+			UI_Dialog.GetComponent<DialogController> ().IndexDialog = GameVariables.DialogOpenHero160;
 			UI_Dialog.GetComponent<DialogController> ().strMessage = "You need 160 Diamond to unlock one heroes";
 			UI_Dialog.SetActive (true);
 		}

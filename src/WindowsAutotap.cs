@@ -185,7 +185,7 @@ public class WindowsAutotap : MonoBehaviour
 		{
 			// Another helper is running, so the player is asked to confirm; the dialog path is
 			// expected to call NewAuto with the itemIndex stored above.
-			UI_Dialog.GetComponent<DialogController>().IndexDialog = 4;
+			UI_Dialog.GetComponent<DialogController>().IndexDialog = GameVariables.DialogAutoRobot;
 			UI_Dialog.GetComponent<DialogController>().strMessage = "Other Robot is working. Do you want open this?";
 			UI_Dialog.SetActive(true);
 		}
@@ -254,7 +254,7 @@ public class WindowsAutotap : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.25f);
 		gameObject.SetActive(false);
-		UI_Dialog.GetComponent<DialogController>().IndexDialog = 5;
+		UI_Dialog.GetComponent<DialogController>().IndexDialog = GameVariables.DialogNotEnough;
 		UI_Dialog.GetComponent<DialogController>().strMessage = "Not enough diamond. Are you buy more diamond?";
 		UI_Dialog.SetActive(true);
 	}

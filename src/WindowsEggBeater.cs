@@ -71,7 +71,7 @@ public class WindowsEggBeater : MonoBehaviour
 		else
 		{
 			gameObject.SetActive(false);
-			UI_Dialog.GetComponent<DialogController>().IndexDialog = 5;
+			UI_Dialog.GetComponent<DialogController>().IndexDialog = GameVariables.DialogNotEnough;
 			UI_Dialog.GetComponent<DialogController>().strMessage = "Not enough diamond. Are you buy more diamond?";
 			UI_Dialog.SetActive(true);
 		}
@@ -89,7 +89,7 @@ public class WindowsEggBeater : MonoBehaviour
 		else
 		{
 			gameObject.SetActive(false);
-			UI_Dialog.GetComponent<DialogController>().IndexDialog = 5;
+			UI_Dialog.GetComponent<DialogController>().IndexDialog = GameVariables.DialogNotEnough;
 			UI_Dialog.GetComponent<DialogController>().strMessage = "Not enough diamond. Are you buy more diamond?";
 			UI_Dialog.SetActive(true);
 		}

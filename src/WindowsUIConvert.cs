@@ -48,9 +48,9 @@ public class WindowsUIConvert : MonoBehaviour {
 			// WindowsHeroSkill.
 			target.GetComponent<WindowsHeroSkill> ().UpgradeSkill ();
 		} else {
-			// Dialog index 5 is the "buy more" prompt. This window still closes below, whether or
+			// DialogNotEnough is the "buy more" prompt. This window still closes below, whether or
 			// not the purchase went through.
-			UI_Dialog.GetComponent<DialogController> ().IndexDialog = 5;
+			UI_Dialog.GetComponent<DialogController> ().IndexDialog = GameVariables.DialogNotEnough;
 			UI_Dialog.GetComponent<DialogController> ().strMessage = "Not enough diamond. Are you buy more diamond?";
 			UI_Dialog.SetActive (true);
 		}
