@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using DG.Tweening;
-using DG.Tweening.Core;
 using Heyzap;
 using TMPro;
 using UnityEngine;
@@ -342,7 +341,7 @@ public class UIController : MonoBehaviour
 				// The active phase tweens from 2 down to 0 over 2 seconds for skill 0, and from 30
 				// down to 0 over 30 seconds for the other skills; the setter writes the remaining
 				// seconds, and OnComplete switches to the cooldown display.
-				DOTween.To((DOSetter<float>)Skin1_Begin, 2f, 0f, 2f).SetEase(Ease.Linear).OnComplete(Skin1_End);
+				DOTween.To(Skin1_Begin, 2f, 0f, 2f).SetEase(Ease.Linear).OnComplete(Skin1_End);
 			}
 			else if (!PlayerScript.SkillActive[0])
 			{
@@ -359,7 +358,7 @@ public class UIController : MonoBehaviour
 				StartCoroutine(PlayerScript.Skin_2());
 				UI_SkinLoad[1].SetActive(true);
 				UI_SkinLoad[1].transform.GetChild(0).gameObject.GetComponent<TextMeshPro>().color = new Color(0f, 255f, 0f, 255f);
-				DOTween.To((DOSetter<float>)Skin2_Begin, 30f, 0f, 30f).SetEase(Ease.Linear).OnComplete(Skin2_End);
+				DOTween.To(Skin2_Begin, 30f, 0f, 30f).SetEase(Ease.Linear).OnComplete(Skin2_End);
 			}
 			else if (!PlayerScript.SkillActive[1])
 			{
@@ -376,7 +375,7 @@ public class UIController : MonoBehaviour
 				StartCoroutine(PlayerScript.Skin_3());
 				UI_SkinLoad[2].SetActive(true);
 				UI_SkinLoad[2].transform.GetChild(0).gameObject.GetComponent<TextMeshPro>().color = new Color(0f, 255f, 0f, 255f);
-				DOTween.To((DOSetter<float>)Skin3_Begin, 30f, 0f, 30f).SetEase(Ease.Linear).OnComplete(Skin3_End);
+				DOTween.To(Skin3_Begin, 30f, 0f, 30f).SetEase(Ease.Linear).OnComplete(Skin3_End);
 			}
 			else if (!PlayerScript.SkillActive[2])
 			{
@@ -393,7 +392,7 @@ public class UIController : MonoBehaviour
 				StartCoroutine(PlayerScript.Skin_4());
 				UI_SkinLoad[3].SetActive(true);
 				UI_SkinLoad[3].transform.GetChild(0).gameObject.GetComponent<TextMeshPro>().color = new Color(0f, 255f, 0f, 255f);
-				DOTween.To((DOSetter<float>)Skin4_Begin, 30f, 0f, 30f).SetEase(Ease.Linear).OnComplete(Skin4_End);
+				DOTween.To(Skin4_Begin, 30f, 0f, 30f).SetEase(Ease.Linear).OnComplete(Skin4_End);
 			}
 			else if (!PlayerScript.SkillActive[3])
 			{
@@ -410,7 +409,7 @@ public class UIController : MonoBehaviour
 				StartCoroutine(PlayerScript.Skin_5());
 				UI_SkinLoad[4].SetActive(true);
 				UI_SkinLoad[4].transform.GetChild(0).gameObject.GetComponent<TextMeshPro>().color = new Color(0f, 255f, 0f, 255f);
-				DOTween.To((DOSetter<float>)Skin5_Begin, 30f, 0f, 30f).SetEase(Ease.Linear).OnComplete(Skin5_End);
+				DOTween.To(Skin5_Begin, 30f, 0f, 30f).SetEase(Ease.Linear).OnComplete(Skin5_End);
 			}
 			else if (!PlayerScript.SkillActive[4])
 			{
@@ -427,7 +426,7 @@ public class UIController : MonoBehaviour
 				StartCoroutine(PlayerScript.Skin_6());
 				UI_SkinLoad[5].SetActive(true);
 				UI_SkinLoad[5].transform.GetChild(0).gameObject.GetComponent<TextMeshPro>().color = new Color(0f, 255f, 0f, 255f);
-				DOTween.To((DOSetter<float>)Skin6_Begin, 30f, 0f, 30f).SetEase(Ease.Linear).OnComplete(Skin6_End);
+				DOTween.To(Skin6_Begin, 30f, 0f, 30f).SetEase(Ease.Linear).OnComplete(Skin6_End);
 			}
 			else if (!PlayerScript.SkillActive[5])
 			{
