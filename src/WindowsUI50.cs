@@ -14,10 +14,10 @@ public class WindowsUI50 : MonoBehaviour {
 	public GameObject UI_Item;
 	public GameObject OK;
 
-	private int i1 = 0;
-	private int i2 = 0;
-	private int i3 = 0;
-	private int i4 = 0;
+	private int soulNumber = 0;
+	private int skillNumber = 0;
+	private int diamondNumber = 0;
+	private int crystalNumber = 0;
 
 	public GameObject Jewel;
 	public GameObject Diamond;
@@ -135,42 +135,42 @@ public class WindowsUI50 : MonoBehaviour {
 
 			switch (rd) {
 			case 0:	//NhanVat
-				i1 = NhanVat [UnityEngine.Random.Range (0, NhanVat.Length)];
+				soulNumber = NhanVat [UnityEngine.Random.Range (0, NhanVat.Length)];
 				iItem [0]--;
 				// Hero ids 0 to 29. HeroName, Name and ItemName need at least 30 entries.
 				int id1 = UnityEngine.Random.Range (0, 30);
 				UI_Item_Clone.transform.FindChild("item").GetComponent<tk2dSprite>().SetSprite(HeroProperties.HeroName[id1]);
-				UI_Item_Clone.transform.FindChild("txt").GetComponent<tk2dTextMesh>().text = i1.ToString();
+				UI_Item_Clone.transform.FindChild("txt").GetComponent<tk2dTextMesh>().text = soulNumber.ToString();
 				UI_Item_Clone.transform.FindChild("txtName").GetComponent<TextMeshPro>().text = "<#00ff00ff>" + HeroProperties.Name[id1] + "</color>";
-				ListTemp.Add(new ItemTemp(id1, 1, i1));
+				ListTemp.Add(new ItemTemp(id1, 1, soulNumber));
 			break;
 			case 1:	//Skill Hero
-				i2 = Skill [UnityEngine.Random.Range (0, Skill.Length)];
+				skillNumber = Skill [UnityEngine.Random.Range (0, Skill.Length)];
 				iItem [1]--;
 				int id2 = UnityEngine.Random.Range (0, 30);
 				UI_Item_Clone.GetComponent<tk2dSprite> ().SetSprite ("ui_icon_frame_purple");
 				UI_Item_Clone.transform.FindChild ("item").GetComponent<tk2dSprite> ().SetSprite (ReturnString (id2) + "0008");
 				UI_Item_Clone.transform.FindChild ("item").GetComponent<tk2dSprite> ().scale = new Vector3 (1.3f, 1.3f, 1.0f);
-				UI_Item_Clone.transform.FindChild ("txt").GetComponent<tk2dTextMesh> ().text = i2.ToString();
+				UI_Item_Clone.transform.FindChild ("txt").GetComponent<tk2dTextMesh> ().text = skillNumber.ToString();
 				UI_Item_Clone.transform.FindChild ("txtName").GetComponent<TextMeshPro> ().text = "<#ff0080ff>" + HeroProperties.ItemName[id2] + "</color>";
-				ListTemp.Add(new ItemTemp(id2, 2, i2));
+				ListTemp.Add(new ItemTemp(id2, 2, skillNumber));
 			break;
 			case 2:	//Ngoc Tim
-				i3 = NgocTim [UnityEngine.Random.Range (0, NgocTim.Length)];
+				diamondNumber = NgocTim [UnityEngine.Random.Range (0, NgocTim.Length)];
 				iItem [2]--;
 				UI_Item_Clone.transform.FindChild("item").GetComponent<tk2dSprite>().SetSprite("ui_get_item_diamond");
-				UI_Item_Clone.transform.FindChild("txt").GetComponent<tk2dTextMesh>().text = i3.ToString();
+				UI_Item_Clone.transform.FindChild("txt").GetComponent<tk2dTextMesh>().text = diamondNumber.ToString();
 				UI_Item_Clone.transform.FindChild("txtName").GetComponent<TextMeshPro>().text = "<#00ff00ff>Diamond</color>";
 				// Currency entries use ID -1 because OnClickOK ignores ID for types 3 and 4.
-				ListTemp.Add(new ItemTemp(-1, 3, i3));
+				ListTemp.Add(new ItemTemp(-1, 3, diamondNumber));
 			break;
 			case 3:	//Ngoc Xanh
-				i4 = NgocXanh [UnityEngine.Random.Range (0, NgocXanh.Length)];
+				crystalNumber = NgocXanh [UnityEngine.Random.Range (0, NgocXanh.Length)];
 				iItem [3]--;
 				UI_Item_Clone.transform.FindChild("item").GetComponent<tk2dSprite>().SetSprite("ui_get_item_jinghua");
-				UI_Item_Clone.transform.FindChild("txt").GetComponent<tk2dTextMesh>().text = i4.ToString();
+				UI_Item_Clone.transform.FindChild("txt").GetComponent<tk2dTextMesh>().text = crystalNumber.ToString();
 				UI_Item_Clone.transform.FindChild("txtName").GetComponent<TextMeshPro>().text = "<#00ff00ff>Crystal</color>";
-				ListTemp.Add(new ItemTemp(-1, 4, i4));
+				ListTemp.Add(new ItemTemp(-1, 4, crystalNumber));
 			break;
 			}
 
